@@ -1,0 +1,7 @@
+namespace UIFrameworkInterop
+{
+    internal class RibbonHolder
+    {
+        public static UIFramework.RevitRibbonControl m_ribbon;
+    }
+}
