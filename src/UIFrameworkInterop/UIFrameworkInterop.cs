@@ -40,10 +40,10 @@ internal partial class Module1
     internal static uint __exit_list_size_app_domain;
 
     [FixedAddressValueType]
-    internal unsafe static delegate*<void>* __onexitbegin_app_domain;
+    internal unsafe static void* __onexitbegin_app_domain;
 
     [FixedAddressValueType]
-    internal unsafe static delegate*<void>* __onexitend_app_domain;
+    internal unsafe static void* __onexitend_app_domain;
 
     [FixedAddressValueType]
     internal unsafe static void* lockHandle;
@@ -54,712 +54,727 @@ internal partial class Module1
     #region DLLAccess
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern void* AllocateMemory(uint p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern void ReleaseSingletonPointer(Singleton** p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern void FreeRawMemory(void* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern void @delete(void* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern int GetArchiveCount(JournalArchiveBase* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern JournalArchiveBase* GetArchiveFromEntry(JournalEntryWrapper* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [return: MarshalAs(UnmanagedType.U1)]
     public unsafe static extern bool IsEntryValid(JournalEntryWrapper* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern JournalEntryWrapper* SetEntryName(JournalEntryWrapper* p0, AString* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern JournalEntryWrapper* SetEntryValue(JournalEntryWrapper* p0, int* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern JournalData* GetJournalDataCopy(JournalData* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern void* AllocateBuffer(uint p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern void FreeBuffer(void* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern void AppendJournalEntry(JournalData* p0, JournalEntryWrapper* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern void ResetJournalDataClass(JournalDataClass* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern ACommand* InitializeCommand(ACommand* p0, CoreId* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern void RegisterCommandHandler(ACommandRegistrar* p0, ARuntimeClass* p1, ACommand* p2, ACommandHandler* p3);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern void ReportJournalError(AString* p0, JournalErrorSeverity p1);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [return: MarshalAs(UnmanagedType.U1)]
     public unsafe static extern bool HasJournalFlag(JournalData* p0, uint p1);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [return: MarshalAs(UnmanagedType.U1)]
     public static extern bool dbgAssent();
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern AString* AppendString(AString* p0, AString* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern AString* AppendByte(AString* p0, sbyte p1);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [return: MarshalAs(UnmanagedType.U1)]
     public unsafe static extern bool IsStringEmpty(AString* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern int CompareStringChars(AString* p0, char* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern char* GetStringChars(AString* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern int FindCharInString(AString* p0, char* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern AString* AssignString(AString* p0, sbyte* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern char* GetStringBuffer(AString* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern int GetStringLength(AString* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern AString* SubstringFrom(AString* p0, AString* p1, int p2);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern AString* SubstringBefore(AString* p0, AString* p1, int p2);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern AString* AssignString(AString* p0, AString* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern int FindCharIndex(AString* p0, [MarshalAs(UnmanagedType.U2)] char p1, int p2);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern void SetStringAttributes(JournalEntryWrapper* p0, InvolvementStringAttributes p1, AString* p2, [MarshalAs(UnmanagedType.U1)] bool p3, [MarshalAs(UnmanagedType.U1)] bool p4, [MarshalAs(UnmanagedType.U1)] bool p5);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern void SetIntAttributes(JournalEntryWrapper* p0, InvolvementIntAttributes p1, int p2, [MarshalAs(UnmanagedType.U1)] bool p3, [MarshalAs(UnmanagedType.U1)] bool p4);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern AString* AssignString(AString* p0, char* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern AString* InitializeString(AString* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern void ReleaseJournalData(JournalData* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern void ReleaseCommandHandler(ACommandHandler* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern ACommandHandler* CloneCommandHandler(ACommandHandler* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern void ClearString(AString* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern ForeignElemRef* CopyForeignElemRef(ForeignElemRef* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [return: MarshalAs(UnmanagedType.U1)]
     public unsafe static extern bool MatchCharRange(char* p0, char* p1, int p2);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern int CompareCharRange(char* p0, char* p1, int p2);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern DbgWarnSuppressKey* getDbgWarnDontSuppress();
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern void dbgWarn(int p0, AString* p1, AString* p2, AString* p3, AString* p4, DbgWarnSeverity p5, DbgWarnSuppressKey p6, int p7, [MarshalAs(UnmanagedType.U1)] bool p8, AString* p9);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern int SetWindowPos(HWND__* p0, HWND__* p1, int p2, int p3, int p4, int p5, uint p6);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern int InvalidateRect(HWND__* p0, tagRECT* p1, int p2);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern int GetWindowRect(HWND__* p0, tagRECT* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public static extern int GetPendingStatus();
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern AString* ConcatStrings(AString* p0, AString* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern void ReleaseStatusBarWrapper(ApplicationStatusBarWrapperBase* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern ApplicationStatusBarWrapperBase* CloneStatusBarWrapper(ApplicationStatusBarWrapperBase* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern void ReleaseAppMenuWrapper(AppMenuWrapperBase* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern AppMenuWrapperBase* CloneAppMenuWrapper(AppMenuWrapperBase* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern MFCMainFrame* revitGetMainFrm();
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern void ReleaseRibbonControl(ARibbonControlBase* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern ARibbonControlBase* CloneRibbonControl(ARibbonControlBase* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern int CompareAtlString(ATL.az* p0, char* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern char* GetAtlStringChars(ATL.ba* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern void ReleaseAtlString(ATL.az* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern ATL.ba* InitAtlStringMgr(ATL.ba* p0, ATL.IAtlStringMgr* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern ATL.IAtlStringMgr* AfxGetStringManager();
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern void ReleaseAtlStringMgr(ATL.ba* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern ATL.az* AssignAtlString(ATL.az* p0, char* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern ATL.az* AppendAtlString(ATL.az* p0, char* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern InfoCenterWrapperBase* CloneInfoCenterWrapper(InfoCenterWrapperBase* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern int PostMessageW(HWND__* p0, uint p1, uint p2, int p3);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern void ReleaseInfoCenterWrapper(InfoCenterWrapperBase* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern uint RegisterWindowMessageW(char* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern void ReleaseJournalUIAutomation(JournalUIAutomationWrapperBase* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern JournalUIAutomationWrapperBase* CloneJournalUIAutomation(JournalUIAutomationWrapperBase* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [return: MarshalAs(UnmanagedType.U1)]
     public unsafe static extern bool IsShortcutManagerActive(ManageKeyboardShortcuts* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern ManageKeyboardShortcuts* CreateShortcutManager();
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern void ReleaseQuickAccessToolbar(QuickAccessToolbarWrapperBase* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern QuickAccessToolbarWrapperBase* CloneQuickAccessToolbar(QuickAccessToolbarWrapperBase* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern EnumMDIChildren* CloneMDIChildEnumerator(EnumMDIChildren* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern AString* GetEcDataString(ECData* p0, AString* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern AString* SetEcDataString(ECData* p0, AString* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern CoreId* GetEcDataId(ECData* p0, CoreId* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [return: MarshalAs(UnmanagedType.U1)]
     public unsafe static extern bool IsMultiSketchEditActive(MultiSketchElemEditMgr* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [return: MarshalAs(UnmanagedType.U1)]
     public unsafe static extern bool IsSketchEditActive(SketchEditMgr* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern ARuntimeClass* GetSketchEditRuntimeClass();
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern ARuntimeClass* GetMultiSketchRuntimeClass();
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern CRuntimeClass* ToCRuntimeClass(ARuntimeClass* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern int IsKindOfClass(CObject* p0, CRuntimeClass* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern void SetDynamicLabelText(DynamicLabelDlgBar* p0, AString* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern DynamicLabelDlgBar* CreateDynamicLabelDlgBar();
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern void InsertComboItem(CComboBox* p0, int p1, ATL.az* p2);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern AString* revitGetChildFrmTitle(AString* p0, CMDIChildWnd* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [return: MarshalAs(UnmanagedType.U1)]
     public unsafe static extern bool MatchResourceString(AString* p0, ResourceId* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern CMDIChildWnd* NextMDIChild(EnumMDIChildren* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern CMDIChildWnd* revitGetActiveChildFrm();
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [return: MarshalAs(UnmanagedType.U1)]
     public unsafe static extern bool IsDisciplineEnabled(ManageProductDisciplines* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [return: MarshalAs(UnmanagedType.U1)]
     public unsafe static extern bool IsDisciplineVisible(ManageProductDisciplines* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern AString* AppendCharString(AString* p0, char* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern AString* LoadResourceString(AString* p0, ResourceId* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [return: MarshalAs(UnmanagedType.U1)]
     public unsafe static extern bool HasDisciplineChanges(ManageProductDisciplines* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [return: MarshalAs(UnmanagedType.U1)]
     public unsafe static extern bool IsDisciplineDirty(ManageProductDisciplines* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [return: MarshalAs(UnmanagedType.U1)]
     public unsafe static extern bool IsDisciplineLocked(ManageProductDisciplines* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern void* LoadImageW(HINSTANCE__* p0, char* p1, uint p2, int p3, int p4, uint p5);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern HINSTANCE__* GetModuleHandleW(char* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public static extern AssistanceLevel getAssistanceLevelOption();
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern void ReleaseResourceId(ResourceId* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern int SendMessageW(HWND__* p0, uint p1, uint p2, int p3);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern ATL.az* TrimAtlString(ATL.az* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern void* LocalFree(void* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern void WriteJournalComment(AString* p0, [MarshalAs(UnmanagedType.U1)] bool p1, [MarshalAs(UnmanagedType.U1)] bool p2, JournalCommentOutput p3);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [return: MarshalAs(UnmanagedType.U1)]
     public static extern bool IsJournalCommentEnabled();
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern std.ct.iterator* BeginCsIterator(crs.cs* p0, std.ct.iterator* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern std.ct.iterator* FindCsIterator(crs.cs* p0, std.ct.iterator* p1, CoreId* p2);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [return: MarshalAs(UnmanagedType.U1)]
     public unsafe static extern bool IsDebugModeSet(DebugModes.DebugMode* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern AString* GetShortcutKeyText(KeyboardShortcut* p0, AString* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern int GetShortcutKeyCount(KeyboardShortcut* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern void WriteShortcutEntry(ShortcutsFileIO* p0, KeyboardShortcut* p1, CoreId* p2, uint p3);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern void WriteSequenceItem(ShortcutsFileIO* p0, SequenceItemType p1, KeyboardShortcut* p2, [MarshalAs(UnmanagedType.U1)] bool p3);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern UIShortcut* InitUIShortcut(UIShortcut* p0, ShortcutType p1, AString* p2, int p3, AString* p4, CoreId* p5);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern KeyboardShortcut* ReadShortcutEntry(ShortcutsFileIO* p0, AString* p1, CoreId* p2, uint* p3);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern void AddShortcutMapping(KeyboardShortcutEntryMap* p0, CoreId* p1, ShortcutType p2, AString* p3);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [return: MarshalAs(UnmanagedType.U1)]
     public static extern bool IsDebugModeTableEntry(DebugModeTable.DebugMode p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern void RemoveShortcutMapping(KeyboardShortcutEntryMap* p0, CoreId* p1, ShortcutType p2, AString* p3);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern AString* AppendCharPointer(AString* p0, char* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern void ReadShortcutFile(ShortcutsFileIO* p0, AString* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern AString* OpenStringFile(AString* p0, OpenMode p1);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     public unsafe static extern CoreId* FindShortcutByCommand(ManageKeyboardShortcuts* p0, CoreId* p1, AString* p2);
 
     [SuppressUnmanagedCodeSecurity]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     public unsafe static extern void* _getFiberPtrId();
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.Cdecl, SetLastError = true, EntryPoint = "")]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     public static extern void _amsg_exit(int exitValue);
 
     [SuppressUnmanagedCodeSecurity]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     public static extern void __security_init_cookie();
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.StdCall, SetLastError = true, EntryPoint = "")]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
     public static extern void Sleep(uint dwMilliseconds);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.Cdecl, SetLastError = true, EntryPoint = "")]
-    public static extern void ReportExceptionMessage(string message, Exception innerException);
+    public static void ReportExceptionMessage(string message, Exception innerException)
+    {
+        throw new b.ModuleLoadException(message, innerException);
+    }
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.Cdecl, SetLastError = true, EntryPoint = "")]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     public static extern void ReportMessage(string message);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.Cdecl, SetLastError = true, EntryPoint = "")]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     public static extern void ClearErrorState();
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.Cdecl, SetLastError = true, EntryPoint = "")]
-    public static extern void ChainExceptions(Exception exceptionObject, Exception innerException);
+    public static void ChainExceptions(Exception exceptionObject, Exception innerException)
+    {
+        List<Exception> exceptions = new List<Exception>();
+        exceptions.Add(exceptionObject);
+        if (innerException != null)
+        {
+            exceptions.Add(innerException);
+        }
+        throw new AggregateException(exceptions);
+    }
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.Cdecl, SetLastError = true, EntryPoint = "")]
-    public static extern void RegisterUnloadHandler(EventHandler value);
+    public static void RegisterUnloadHandler(EventHandler value)
+    {
+        AppDomain.CurrentDomain.ProcessExit += value;
+        AppDomain.CurrentDomain.DomainUnload += value;
+    }
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.Cdecl, SetLastError = true, EntryPoint = "")]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     public static extern void _cexit();
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.Cdecl, SetLastError = true, EntryPoint = "")]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     public static extern void terminate();
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.Cdecl, SetLastError = true, EntryPoint = "")]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     public unsafe static extern int __FrameUnwindFilter(_EXCEPTION_POINTERS* _ExceptionPointers);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.Cdecl, SetLastError = true, EntryPoint = "")]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     public unsafe static extern void* _encode_pointer(void* arg0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.Cdecl, SetLastError = true, EntryPoint = "")]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     public unsafe static extern void* _decode_pointer(void* arg0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
-    [DllImport(null, CallingConvention = CallingConvention.Cdecl, SetLastError = true, EntryPoint = "")]
+    [DllImport("RevitNative", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     public unsafe static extern void* _encoded_null();
     #endregion
 

@@ -1,0 +1,8 @@
+using System;
+internal static class Program
+{
+    private static void Main()
+    {
+        Console.WriteLine(Module1.exitRegistered);
+    }
+}
