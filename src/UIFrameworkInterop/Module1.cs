@@ -211,7 +211,7 @@ internal partial class Module1
         parameters.PositionY = y;
         parameters.WindowStyle = 0x50000000;
         System.Windows.Interop.HwndSource hwndSource = new System.Windows.Interop.HwndSource(parameters);
-        hwndSource.AddHook(HandleWindowMessage);
+        hwndSource.AddHook(new System.Windows.Interop.HwndSourceHook(HandleWindowMessage));
         return (HWND__*)hwndSource.Handle.ToPointer();
     }
 

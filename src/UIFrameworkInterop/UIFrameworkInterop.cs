@@ -911,10 +911,15 @@ internal partial class Module1
 
     internal unsafe static void InitStatusBarWindow(ApplicationStatusBarWrapper* e, HWND__* hWndApplicationStatusBar)
     {
+        System.Windows.Interop.HwndSourceParameters parameters = new System.Windows.Interop.HwndSourceParameters("StatusBar");
+        parameters.ParentWindow = (IntPtr)hWndApplicationStatusBar;
+        parameters.WindowStyle = 0x50000000;
+        *(int*)((nint)e + 4) = (int)GCHandle.ToIntPtr(GCHandle.Alloc(new System.Windows.Interop.HwndSource(parameters)));
     }
 
     internal unsafe static void BeginStatusBarProgress(ApplicationStatusBarWrapper* e, AString* curOperation, [MarshalAs(UnmanagedType.U1)] bool hasCancel, double lowerRange, double upperRange, double currPosition, double stepValue, double delay, void* scopeInstancePtr)
     {
+        RevitApplicationFrameStatusBar.BeginProgressIndicator(new string(GetStringChars(curOperation)), hasCancel, lowerRange, upperRange, currPosition, stepValue, delay, (IntPtr)scopeInstancePtr);
     }
 
     internal unsafe static void RemoveStatusBarProgress(ApplicationStatusBarWrapper* e)
@@ -1007,6 +1012,10 @@ internal partial class Module1
 
     internal unsafe static void ReleaseStatusBarWrapperHandle(ApplicationStatusBarWrapper* e)
     {
+        GCHandle gCHandle = (GCHandle)(IntPtr)(*(int*)((nint)e + 4));
+        ((System.Windows.Interop.HwndSource)gCHandle.Target).Dispose();
+        gCHandle.Free();
+        *(int*)((nint)e + 4) = 0;
     }
 
     internal unsafe static void HideDialogBarControl(ApplicationStatusBarWrapper* e, AString* strDialogId, AString* strControlId)
@@ -2176,7 +2185,7 @@ internal partial class Module1
     {
         if (pMgr != null)
         {
-            CRuntimeClass* value = ToCRuntimeClass(GetMultiSketchRuntimeClass());
+            CRuntimeClass* value = ToCRuntimeClass(GetSketchEditRuntimeClass());
             if (IsKindOfClass((CObject*)pMgr, value) != 0)
             {
                 return IsSketchEditActive((SketchEditMgr*)pMgr);
@@ -2184,7 +2193,7 @@ internal partial class Module1
         }
         if (pMgr != null)
         {
-            CRuntimeClass* value = ToCRuntimeClass(GetSketchEditRuntimeClass());
+            CRuntimeClass* value = ToCRuntimeClass(GetMultiSketchRuntimeClass());
             if (IsKindOfClass((CObject*)pMgr, value) != 0)
             {
                 return IsMultiSketchEditActive((MultiSketchElemEditMgr*)pMgr);
