@@ -1,7 +1,8 @@
 // Plays Revit's native side: starts the UI framework as Revit does, loads a little ribbon content, creates
 // the wrappers through the DLLAccess Create… functions, then makes the Module1 call that each input line
 // names ("Name arg …", or "Type.Name arg …" for the native types' helpers) and prints what it returns.
-// "raise Event …" has the InfoCenter palette manager raise one of its events, as a user's click would.
+// "raise Event …" has the InfoCenter palette manager raise one of its events, as a user's click would;
+// "messages" reads the window messages posted to Revit's windows; "lm 2" sets Revit's native global lm.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -275,6 +276,12 @@ internal static unsafe class Program
                         Console.WriteLine("window " + message[0] + " got message 0x" + message[1].ToString("x"));
                     }
                 }
+            }
+            else if (typeof(Module1).GetField(words[0], BindingFlags.Static | BindingFlags.NonPublic) is FieldInfo global && words.Length == 2)
+            {
+                // A native global that Revit's side sets, such as lm, the current document UI type.
+                global.SetValue(null, Argument(global.FieldType, words[1]));
+                Console.WriteLine(words[0] + " = " + words[1]);
             }
             else
             {
