@@ -128,7 +128,7 @@ internal partial class Module1
         RunExitList(ref oc, ref od);
     }
 
-    // Calls the functions of an at-exit list, last registered first, and frees the list.
+    // Calls the functions of an at-exit list, last registered first, frees the list and leaves the list's hold on the lock.
     internal unsafe static void RunExitList(ref void* begin, ref void* end)
     {
         if (begin == null)
@@ -147,6 +147,7 @@ internal partial class Module1
         Marshal.FreeHGlobal((IntPtr)first);
         begin = null;
         end = null;
+        DecrementLockDepth();
     }
 
     internal unsafe static void abo(object obj)
