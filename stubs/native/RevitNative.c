@@ -140,9 +140,7 @@ void ClearString(uint32_t *s) { if (s) { LOCK(); str_free(*s); *s = 0; UNLOCK();
 uint16_t *GetStringBuffer(uint32_t *s) { LOCK(); uint16_t *p = str_chars(HANDLE(s)); UNLOCK(); return p; }
 
 const uint16_t *GetStringChars(const uint32_t *s) { return GetStringBuffer((uint32_t *)s); }
-int GetStringLength(const uint32_t *s) { return (int)u16len(GetStringChars(s)); }
 uint8_t IsStringEmpty(const uint32_t *s) { return GetStringChars(s)[0] == 0; }
-uint32_t *AssignAtlString(uint32_t *s, const uint16_t *text) { return AssignString(s, text); }
 int CompareAtlString(const uint32_t *s, const uint16_t *text) { return u16cmp(GetStringChars(s), text ? text : empty_text); }
 const uint16_t *GetAtlStringChars(const uint32_t *s) { return GetStringChars(s); }
 
