@@ -285,7 +285,14 @@ internal static unsafe class Program
             }
             else
             {
-                Call(words);
+                try
+                {
+                    Call(words);
+                }
+                catch (FormatException exception)
+                {
+                    Console.WriteLine(words[0] + ": bad argument (" + exception.Message + ")");
+                }
             }
         }
     }
