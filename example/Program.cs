@@ -319,7 +319,10 @@ internal static unsafe class Program
             {
                 string[] senderName = pair[0].Split(':');
                 sender = Activator.CreateInstance(typeof(InfoPalette).Assembly.GetType("Autodesk.Private.InfoCenter." + senderName[0]) ?? typeof(object));
-                (sender as InfoPalette)?.GetType().GetProperty("PaletteName").SetValue(sender, senderName.Length > 1 ? senderName[1] : null);
+                if (sender is InfoPalette palette && senderName.Length > 1)
+                {
+                    palette.PaletteName = senderName[1];
+                }
             }
             else if (argumentsType == typeof(NotifyCollectionChangedEventArgs))
             {
@@ -332,7 +335,14 @@ internal static unsafe class Program
                 FieldInfo member = argumentsType.GetField(pair[0]);
                 Type memberType = property?.PropertyType ?? member.FieldType;
                 object value = memberType == typeof(Uri) ? new Uri(pair[1]) : Argument(memberType, pair[1]);
-                if (property != null) property.SetValue(arguments, value); else member.SetValue(arguments, value);
+                if (property != null)
+                {
+                    property.SetValue(arguments, value);
+                }
+                else
+                {
+                    member.SetValue(arguments, value);
+                }
             }
         }
         handlers?.DynamicInvoke(sender, arguments);
