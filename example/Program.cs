@@ -213,7 +213,7 @@ internal static unsafe class Program
             if (Held(parameters[i]))
             {
                 Type held = parameters[i].ParameterType.GetElementType();
-                arguments[i] = parameters[i].Name == "target" ? (IntPtr)Module1.AllocateMemory(8) : objects[held];
+                arguments[i] = parameters[i].Name == "target" && name == "CopyFrom" ? (IntPtr)Module1.AllocateMemory(8) : objects[held];
             }
             else if (next < words.Length)
             {
@@ -262,37 +262,37 @@ internal static unsafe class Program
             {
                 continue;
             }
-            if (words[0] == "raise")
+            try
             {
-                Raise(words);
-            }
-            else if (words[0] == "messages")
-            {
-                int[] message = new int[4];
-                fixed (int* buffer = message)
+                if (words[0] == "raise")
                 {
-                    while (PeekMessageW(buffer, IntPtr.Zero, 0, 0, 1) != 0)
+                    Raise(words);
+                }
+                else if (words[0] == "messages")
+                {
+                    int[] message = new int[4];
+                    fixed (int* buffer = message)
                     {
-                        Console.WriteLine("window " + message[0] + " got message 0x" + message[1].ToString("x"));
+                        while (PeekMessageW(buffer, IntPtr.Zero, 0, 0, 1) != 0)
+                        {
+                            Console.WriteLine("window " + message[0] + " got message 0x" + message[1].ToString("x"));
+                        }
                     }
                 }
-            }
-            else if (typeof(Module1).GetField(words[0], BindingFlags.Static | BindingFlags.NonPublic) is FieldInfo global && words.Length == 2)
-            {
-                // A native global that Revit's side sets, such as lm, the current document UI type.
-                global.SetValue(null, Argument(global.FieldType, words[1]));
-                Console.WriteLine(words[0] + " = " + words[1]);
-            }
-            else
-            {
-                try
+                else if (typeof(Module1).GetField(words[0], BindingFlags.Static | BindingFlags.NonPublic) is FieldInfo global && words.Length == 2)
+                {
+                    // A native global that Revit's side sets, such as lm, the current document UI type.
+                    global.SetValue(null, Argument(global.FieldType, words[1]));
+                    Console.WriteLine(words[0] + " = " + words[1]);
+                }
+                else
                 {
                     Call(words);
                 }
-                catch (FormatException exception)
-                {
-                    Console.WriteLine(words[0] + ": bad argument (" + exception.Message + ")");
-                }
+            }
+            catch (Exception exception) when (exception is FormatException || exception is OverflowException || exception is ArgumentException)
+            {
+                Console.WriteLine(words[0] + ": bad argument (" + exception.Message + ")");
             }
         }
     }
@@ -309,7 +309,7 @@ internal static unsafe class Program
             return;
         }
         Delegate handlers = (Delegate)field.GetValue(manager);
-        Type argumentsType = handlers == null ? typeof(EventArgs) : handlers.Method.GetParameters()[1].ParameterType;
+        Type argumentsType = field.FieldType.GetMethod("Invoke").GetParameters()[1].ParameterType;
         object sender = null;
         object arguments = argumentsType == typeof(EventArgs) ? EventArgs.Empty : argumentsType == typeof(NotifyCollectionChangedEventArgs) ? null : Activator.CreateInstance(argumentsType);
         foreach (string word in words.Skip(2))
@@ -333,6 +333,11 @@ internal static unsafe class Program
             {
                 PropertyInfo property = argumentsType.GetProperty(pair[0]);
                 FieldInfo member = argumentsType.GetField(pair[0]);
+                if (property == null && member == null)
+                {
+                    Console.WriteLine("raise: no such property " + pair[0]);
+                    return;
+                }
                 Type memberType = property?.PropertyType ?? member.FieldType;
                 object value = memberType == typeof(Uri) ? new Uri(pair[1]) : Argument(memberType, pair[1]);
                 if (property != null)
@@ -345,7 +350,15 @@ internal static unsafe class Program
                 }
             }
         }
-        handlers?.DynamicInvoke(sender, arguments);
+        try
+        {
+            handlers?.DynamicInvoke(sender, arguments);
+        }
+        catch (TargetInvocationException exception)
+        {
+            Console.WriteLine(words[1] + " threw " + exception.InnerException.GetType().Name + ": " + exception.InnerException.Message);
+            return;
+        }
         Console.WriteLine("raised " + words[1]);
     }
 }
