@@ -95,16 +95,16 @@ public unsafe class FrameworkTests
     }
 
     [Fact]
-    public void ThemeOptionZeroIsDarkOneLightOthersNoChange()
+    public void ThemeOptionZeroIsLightOneDarkOthersNoChange()
     {
         Themes theme = ComponentManager.CurrentTheme;
         try
         {
             Revit.Output(() => Module1.SetThemeFromOption(access, 0));
-            Assert.Equal(Themes.Dark, ComponentManager.CurrentTheme);
+            Assert.Equal(Themes.Light, ComponentManager.CurrentTheme);
             Assert.Equal("", Revit.Output(() => Module1.SetThemeFromOption(access, 2)));
             Revit.Output(() => Module1.SetThemeFromOption(access, 1));
-            Assert.Equal(Themes.Light, ComponentManager.CurrentTheme);
+            Assert.Equal(Themes.Dark, ComponentManager.CurrentTheme);
         }
         finally
         {

@@ -1889,10 +1889,10 @@ internal partial class Module1
         switch (t)
         {
             case 0:
-                ComponentManager.CurrentTheme = Autodesk.Internal.Windows.Themes.Dark;
+                ComponentManager.CurrentTheme = Autodesk.Internal.Windows.Themes.Light;
                 break;
             case 1:
-                ComponentManager.CurrentTheme = Autodesk.Internal.Windows.Themes.Light;
+                ComponentManager.CurrentTheme = Autodesk.Internal.Windows.Themes.Dark;
                 break;
         }
     }
