@@ -2,7 +2,7 @@
 // the wrappers through the DLLAccess Create… functions, then makes the Module1 call that each input line
 // names ("Name arg …", or "Type.Name arg …" for the native types' helpers) and prints what it returns.
 // "raise Event …" has the InfoCenter palette manager raise one of its events, as a user's click would;
-// "messages" reads the window messages posted to Revit's windows; "lm 2" sets Revit's native global lm.
+// "messages" reads the window messages posted to Revit's windows; "currentDocumentUIType 2" sets Revit's current document UI type.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -281,7 +281,7 @@ internal static unsafe class Program
                 }
                 else if (typeof(Module1).GetField(words[0], BindingFlags.Static | BindingFlags.NonPublic) is FieldInfo global && words.Length == 2)
                 {
-                    // A native global that Revit's side sets, such as lm, the current document UI type.
+                    // A native global that Revit's side sets, such as the current document UI type.
                     global.SetValue(null, Argument(global.FieldType, words[1]));
                     Console.WriteLine(words[0] + " = " + words[1]);
                 }

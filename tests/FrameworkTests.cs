@@ -136,16 +136,16 @@ public unsafe class FrameworkTests
     [Fact]
     public void DocumentUITypeIsRevitsCurrentOne()
     {
-        DocumentUIType saved = Module1.lm;
+        DocumentUIType saved = Module1.currentDocumentUIType;
         try
         {
-            Module1.lm = (DocumentUIType)3;
+            Module1.currentDocumentUIType = (DocumentUIType)3;
             Assert.True(Module1.IsDocumentUITypeActive(access, (DocumentUIType)3));
             Assert.False(Module1.IsDocumentUITypeActive(access, (DocumentUIType)2));
         }
         finally
         {
-            Module1.lm = saved;
+            Module1.currentDocumentUIType = saved;
         }
     }
 }

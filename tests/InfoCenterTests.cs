@@ -18,7 +18,7 @@ public unsafe class InfoCenterTests
         int count = 0;
         for (; PeekMessageW(msg, (IntPtr)hwnd, 0, 0, 1) != 0; count++)
         {
-            Assert.Equal((int)Module1.jr, msg[1]);
+            Assert.Equal((int)Module1.infoCenterInitializedMessage, msg[1]);
         }
         return count;
     }

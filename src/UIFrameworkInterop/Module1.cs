@@ -11,33 +11,33 @@ internal partial class Module1
 {
     // Revit's current document UI type: a native global that Revit's side sets.
     [FixedAddressValueType]
-    internal static DocumentUIType lm;
+    internal static DocumentUIType currentDocumentUIType;
 
     // The message posted to the InfoCenter's parent window once the InfoCenter starts.
     [FixedAddressValueType]
-    internal static uint jr;
+    internal static uint infoCenterInitializedMessage;
 
     [FixedAddressValueType]
-    internal static bool nr;
+    internal static bool perProcessInitialized;
 
     [FixedAddressValueType]
-    internal static bool nt;
+    internal static bool nativeInitialized;
 
     [FixedAddressValueType]
-    internal static bool nx;
+    internal static bool nativeInitializedByModule;
 
     [FixedAddressValueType]
-    internal static int nu;
+    internal static int domainCount;
 
     // The per-process at-exit list (void* rather than delegate*<void>*: Mono cannot compile access to a function pointer field).
     [FixedAddressValueType]
-    internal unsafe static void* oc;
+    internal unsafe static void* __onexitbegin_m;
 
     [FixedAddressValueType]
-    internal unsafe static void* od;
+    internal unsafe static void* __onexitend_m;
 
     [FixedAddressValueType]
-    internal static uint ob;
+    internal static uint __exit_list_size;
 
     [FixedAddressValueType]
     internal static uint __native_dllmain_reason = uint.MaxValue;
@@ -64,21 +64,21 @@ internal partial class Module1
         }
     }
 
-    internal unsafe static void abc(b.LanguageSupport* e)
+    internal unsafe static void InitializeLanguageSupport(b.LanguageSupport* e)
     {
-        if (ShouldRunNativeShutdown())
+        if (NeedsDefaultDomainInitialization())
         {
-            ReportDefaultAppDomainFailure(e);
+            InitializeDefaultAppDomain(e);
         }
         _initatexit_app_domain();
-        ReportUnloadRegistrationFailure(e);
+        RegisterProcessExitHandler(e);
         exitRegistered = 1;
     }
 
     // Initializes the default domain: the native globals first, then the per-process at-exit list.
-    internal unsafe static void aao()
+    internal unsafe static void InitializeDefaultDomain()
     {
-        if (aam() && !nt)
+        if (HasNativeGlobals() && !nativeInitialized)
         {
             if (__native_startup_state != __enative_startup_state.__uninitialized)
             {
@@ -87,32 +87,32 @@ internal partial class Module1
             __native_startup_state = __enative_startup_state.__initializing;
             fixed (char* name = "InfoCenterInitialized")
             {
-                jr = RegisterWindowMessageW(name);
+                infoCenterInitializedMessage = RegisterWindowMessageW(name);
             }
             __native_startup_state = __enative_startup_state.__initialized;
-            nt = true;
-            nx = true;
+            nativeInitialized = true;
+            nativeInitializedByModule = true;
         }
-        if (aal() && !nr)
+        if (HasPerProcessState() && !perProcessInitialized)
         {
             _initatexit_m();
-            nr = true;
+            perProcessInitialized = true;
         }
     }
 
     // The module has per-process managed state: the at-exit list.
-    internal static bool aal()
+    internal static bool HasPerProcessState()
     {
         return true;
     }
 
-    // The module has native globals to initialize: jr.
-    internal static bool aam()
+    // The module has native globals to initialize: infoCenterInitializedMessage.
+    internal static bool HasNativeGlobals()
     {
         return true;
     }
 
-    internal unsafe static void abf()
+    internal unsafe static void UninitializeDefaultDomain()
     {
         RunExitCleanup(null);
     }
@@ -124,7 +124,7 @@ internal partial class Module1
 
     internal unsafe static void _exit_callback()
     {
-        RunExitList(ref oc, ref od);
+        RunExitList(ref __onexitbegin_m, ref __onexitend_m);
     }
 
     // Calls the functions of an at-exit list, last registered first, frees the list and leaves the list's hold on the lock.
@@ -149,18 +149,18 @@ internal partial class Module1
         DecrementLockDepth();
     }
 
-    internal unsafe static void abo(object obj)
+    internal unsafe static void SetOwnerObject(object obj)
     {
         lockHandle = GCHandle.ToIntPtr(GCHandle.Alloc(obj)).ToPointer();
     }
 
-    internal static object abp()
+    internal static object GetOwnerObject()
     {
         ValueType ownerValueType = GetOwnerValueType();
         return ownerValueType == null ? null : ((GCHandle)ownerValueType).Target;
     }
 
-    internal unsafe static void abq()
+    internal unsafe static void FreeOwnerObject()
     {
         ValueType ownerValueType = GetOwnerValueType();
         if (ownerValueType != null)
@@ -171,25 +171,25 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool sk(std.bh.const_iterator* e, std.bh.const_iterator* _X)
+    internal unsafe static bool IsEqualIterator(std.bh.const_iterator* e, std.bh.const_iterator* _X)
     {
         return *(int*)e == *(int*)_X;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool aai(std.cu.const_iterator* e, std.cu.const_iterator* _X)
+    internal unsafe static bool IsEqualCuIterator(std.cu.const_iterator* e, std.cu.const_iterator* _X)
     {
         return *(int*)e == *(int*)_X;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool xj(DocumentUIType type)
+    internal static bool IsCurrentDocumentUIType(DocumentUIType type)
     {
-        return lm == type;
+        return currentDocumentUIType == type;
     }
 
     // (Re)loads the ribbon's XAML definitions; the first load gives the project its ribbon.
-    internal unsafe static void xa()
+    internal unsafe static void LoadRibbonXaml()
     {
         ReloadXamlScope reloadXamlScope;
         try
@@ -203,7 +203,7 @@ internal partial class Module1
         }
     }
 
-    internal unsafe static HWND__* wz(HWND__* parent, int x, int y, int width, int height)
+    internal unsafe static HWND__* CreateFrameHwnd(HWND__* parent, int x, int y, int width, int height)
     {
         System.Windows.Interop.HwndSourceParameters parameters = new System.Windows.Interop.HwndSourceParameters("RevitFrameWindow", width, height);
         parameters.ParentWindow = (IntPtr)parent;
@@ -215,17 +215,17 @@ internal partial class Module1
         return (HWND__*)hwndSource.Handle.ToPointer();
     }
 
-    internal unsafe static void qx(AdWindowsTaskDialog* e)
+    internal unsafe static void ShowTaskDialog(AdWindowsTaskDialog* e)
     {
         GetTaskDialogTarget((bc*)e).Show();
     }
 
-    internal static void vm(string propertyName, string propertyValue)
+    internal static void SetConnectorProperty(string propertyName, string propertyValue)
     {
         CommCtrConnector.SetProperty(propertyName, propertyValue);
     }
 
-    internal unsafe static InfoCenterWrapper* vr(InfoCenterWrapper* e, HWND__* hParent)
+    internal unsafe static InfoCenterWrapper* ConstructInfoCenterWrapper(InfoCenterWrapper* e, HWND__* hParent)
     {
         *(int*)((nint)e + 4) = (int)hParent;
         *(int*)((nint)e + 8) = 0;
@@ -233,7 +233,7 @@ internal partial class Module1
     }
 
     // The journal host records what the user does in the InfoCenter.
-    internal unsafe static InfoCenterJournalHost* va(InfoCenterJournalHost* e)
+    internal unsafe static InfoCenterJournalHost* ConstructInfoCenterJournalHost(InfoCenterJournalHost* e)
     {
         Autodesk.Internal.InfoCenter.PaletteMgr paletteMgr = Autodesk.Windows.ComponentManager.InfoCenterPaletteManager;
         paletteMgr.ToolbarItemClicked += OnInfoToolbarItemClicked;
@@ -249,7 +249,7 @@ internal partial class Module1
     }
 
     // The ribbon control wrapper: no auto-hide mode saved yet; the ribbon's items get their tooltip help switched off.
-    internal unsafe static ARibbonControlWrapper* ty(ARibbonControlWrapper* e)
+    internal unsafe static ARibbonControlWrapper* ConstructRibbonControlWrapper(ARibbonControlWrapper* e)
     {
         *(int*)((nint)e + 4) = 0;
         RevitRibbonControl revitRibbonControl = RevitRibbonControl.RibbonControl;
@@ -269,17 +269,17 @@ internal partial class Module1
         return e;
     }
 
-    internal unsafe static AppMenuWrapper* tq(AppMenuWrapper* e)
+    internal unsafe static AppMenuWrapper* ConstructAppMenuWrapper(AppMenuWrapper* e)
     {
         return e;
     }
 
-    internal unsafe static QuickAccessToolbarWrapper* wr(QuickAccessToolbarWrapper* e)
+    internal unsafe static QuickAccessToolbarWrapper* ConstructQuickAccessToolbarWrapper(QuickAccessToolbarWrapper* e)
     {
         return e;
     }
 
-    internal unsafe static JournalUIAutomationWrapper* vz(JournalUIAutomationWrapper* e)
+    internal unsafe static JournalUIAutomationWrapper* ConstructJournalUIAutomationWrapper(JournalUIAutomationWrapper* e)
     {
         return e;
     }

@@ -862,7 +862,7 @@ internal partial class Module1
 
     internal unsafe static void ShowAutoResolveTaskDialog(AdWindowsTaskDialogAutoResolve* e)
     {
-        qx((AdWindowsTaskDialog*)e);
+        ShowTaskDialog((AdWindowsTaskDialog*)e);
     }
 
     [DebuggerStepThrough]
@@ -906,7 +906,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool IsNotEqualIterator(std.bh.const_iterator* e, std.bh.const_iterator* _X)
     {
-        return (byte)(!sk(e, _X) ? 1 : 0) != 0;
+        return (byte)(!IsEqualIterator(e, _X) ? 1 : 0) != 0;
     }
 
     internal unsafe static void InitStatusBarWindow(ApplicationStatusBarWrapper* e, HWND__* hWndApplicationStatusBar)
@@ -1590,7 +1590,7 @@ internal partial class Module1
         {
             if (ptr != null)
             {
-                result = vr(ptr, hParent);
+                result = ConstructInfoCenterWrapper(ptr, hParent);
             }
             else
             {
@@ -1616,7 +1616,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool InitializeInfoCenter(InfoCenterWrapper* e)
     {
-        PostMessageW((HWND__*)(*(int*)((nint)e + 4)), jr, 0u, 0);
+        PostMessageW((HWND__*)(*(int*)((nint)e + 4)), infoCenterInitializedMessage, 0u, 0);
         Autodesk.Internal.InfoCenter.PaletteMgr infoCenterPaletteManager = ComponentManager.InfoCenterPaletteManager;
         if (infoCenterPaletteManager != null)
         {
@@ -1638,7 +1638,7 @@ internal partial class Module1
             {
                 if (ptr != null)
                 {
-                    value = va(ptr);
+                    value = ConstructInfoCenterJournalHost(ptr);
                 }
                 else
                 {
@@ -1674,7 +1674,7 @@ internal partial class Module1
         if (*(int*)((nint)e + 8) != 0)
         {
             string propertyValue = new string(strPropertyValue);
-            vm(new string(strPropertyName), propertyValue);
+            SetConnectorProperty(new string(strPropertyName), propertyValue);
         }
     }
 
@@ -1764,7 +1764,7 @@ internal partial class Module1
 
     internal static DocumentUIType GetCurrentDocumentUIType()
     {
-        return lm;
+        return currentDocumentUIType;
     }
 
     internal unsafe static void LoadUIState(AString* strStateFile)
@@ -1869,7 +1869,7 @@ internal partial class Module1
 
     internal unsafe static HWND__* CreateFrameWindow(DLLAccess_UIFrameworkInteropImpl* e, HWND__* parent, int x, int y, int width, int height)
     {
-        return wz(parent, x, y, width, height);
+        return CreateFrameHwnd(parent, x, y, width, height);
     }
 
     internal unsafe static void RefreshSketchGallery(DLLAccess_UIFrameworkInteropImpl* e)
@@ -1881,7 +1881,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool IsDocumentUITypeActive(DLLAccess_UIFrameworkInteropImpl* e, DocumentUIType type)
     {
-        return xj(type);
+        return IsCurrentDocumentUIType(type);
     }
 
     internal unsafe static void SetThemeFromOption(DLLAccess_UIFrameworkInteropImpl* e, int t)
@@ -1964,7 +1964,7 @@ internal partial class Module1
         {
             if (ptr != null)
             {
-                result = tq(ptr);
+                result = ConstructAppMenuWrapper(ptr);
             }
             else
             {
@@ -1991,7 +1991,7 @@ internal partial class Module1
         {
             if (ptr != null)
             {
-                result = wr(ptr);
+                result = ConstructQuickAccessToolbarWrapper(ptr);
             }
             else
             {
@@ -2076,7 +2076,7 @@ internal partial class Module1
         {
             if (ptr != null)
             {
-                result = ty(ptr);
+                result = ConstructRibbonControlWrapper(ptr);
             }
             else
             {
@@ -2103,7 +2103,7 @@ internal partial class Module1
         {
             if (ptr != null)
             {
-                result = vz(ptr);
+                result = ConstructJournalUIAutomationWrapper(ptr);
             }
             else
             {
@@ -2123,7 +2123,7 @@ internal partial class Module1
 
     internal unsafe static void InitializeUIFramework(DLLAccess_UIFrameworkInteropImpl* e)
     {
-        xa();
+        LoadRibbonXaml();
         RvtTooltip.Initialize();
         CommonUtility.Initialize();
         ComponentHostService.Initialize();
@@ -2167,7 +2167,7 @@ internal partial class Module1
 
     internal unsafe static void ReloadExternalXaml(DLLAccess_UIFrameworkInteropImpl* e)
     {
-        xa();
+        LoadRibbonXaml();
     }
 
     internal unsafe static void LoadUIStateFile(DLLAccess_UIFrameworkInteropImpl* e, AString* strStateFile)
@@ -2366,7 +2366,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool IsNotEqualCuIterator(std.cu.iterator* e, std.cu.const_iterator* _X)
     {
-        return (byte)(!aai((std.cu.const_iterator*)((nint)e + 4), _X) ? 1 : 0) != 0;
+        return (byte)(!IsEqualCuIterator((std.cu.const_iterator*)((nint)e + 4), _X) ? 1 : 0) != 0;
     }
 
     internal unsafe static void ReleaseShortcutsHelper(cw* e)
@@ -2433,9 +2433,9 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool ShouldRunNativeShutdown()
+    internal unsafe static bool NeedsDefaultDomainInitialization()
     {
-        return (aal() && !nr) || (aam() && !nt && (int)__native_startup_state == 0);
+        return (HasPerProcessState() && !perProcessInitialized) || (HasNativeGlobals() && !nativeInitialized && (int)__native_startup_state == 0);
     }
 
     internal unsafe static void ResetExitRegistered()
@@ -2473,14 +2473,14 @@ internal partial class Module1
         progressStateC = (b.Progress.State)0;
     }
 
-    internal unsafe static void ReportDefaultAppDomainFailure(b.LanguageSupport* e)
+    internal unsafe static void InitializeDefaultAppDomain(b.LanguageSupport* e)
     {
         SetHandleMessage((GcHandleBox*)e, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
-        aao();
+        InitializeDefaultDomain();
     }
 
     [DebuggerStepThrough]
-    internal unsafe static void ReportUnloadRegistrationFailure(b.LanguageSupport* e)
+    internal unsafe static void RegisterProcessExitHandler(b.LanguageSupport* e)
     {
         SetHandleMessage((GcHandleBox*)e, "The C++ module failed to load during registration for the unload events.\n");
         RegisterUnloadHandler(new EventHandler(OnProcessExitEvent));
@@ -2494,14 +2494,14 @@ internal partial class Module1
     internal unsafe static int RunExitCleanup(void* cookie)
     {
         _exit_callback();
-        nr = false;
-        if (nx)
+        perProcessInitialized = false;
+        if (nativeInitializedByModule)
         {
             _cexit();
             __native_startup_state = (__enative_startup_state)0;
-            nx = false;
+            nativeInitializedByModule = false;
         }
-        nt = false;
+        nativeInitialized = false;
         return 0;
     }
 
@@ -2511,11 +2511,11 @@ internal partial class Module1
     {
         if (exitRegistered != 0 && Interlocked.Exchange(ref exitGuard, 1) == 0)
         {
-            bool num = Interlocked.Decrement(ref nu) == 0;
+            bool num = Interlocked.Decrement(ref domainCount) == 0;
             _app_exit_callback();
             if ((byte)(num ? 1 : 0) != 0)
             {
-                abf();
+                UninitializeDefaultDomain();
             }
         }
     }
@@ -2526,11 +2526,11 @@ internal partial class Module1
     {
         try
         {
-            bool num = (byte)((Interlocked.Decrement(ref nu) == 0) ? 1 : 0) != 0;
+            bool num = (byte)((Interlocked.Decrement(ref domainCount) == 0) ? 1 : 0) != 0;
             RunAppExitCallback();
             if (num)
             {
-                abf();
+                UninitializeDefaultDomain();
             }
         }
         catch (Exception ex)
@@ -2558,10 +2558,10 @@ internal partial class Module1
             }
             finally
             {
-                Interlocked.Increment(ref nu);
+                Interlocked.Increment(ref domainCount);
                 flag = true;
             }
-            abc(e);
+            InitializeLanguageSupport(e);
         }
         catch (Exception ex)
         {
@@ -2624,7 +2624,7 @@ internal partial class Module1
     internal static bool HasOwnerObject()
     {
         byte result;
-        if (abp() == null)
+        if (GetOwnerObject() == null)
         {
             int num = 0;
             result = (byte)num;
@@ -2644,7 +2644,7 @@ internal partial class Module1
         {
             object obj = new object();
             lockHandle = null;
-            abo(obj);
+            SetOwnerObject(obj);
             lockDepth = 0;
         }
         lockDepth++;
@@ -2657,7 +2657,7 @@ internal partial class Module1
         bool result = false;
         if (HasOwnerObject())
         {
-            Monitor.Enter(abp());
+            Monitor.Enter(GetOwnerObject());
             result = true;
         }
         return result;
@@ -2670,7 +2670,7 @@ internal partial class Module1
         bool result = false;
         if (HasOwnerObject())
         {
-            Monitor.Exit(abp());
+            Monitor.Exit(GetOwnerObject());
             result = true;
         }
         return result;
@@ -2690,7 +2690,7 @@ internal partial class Module1
         lockDepth--;
         if (lockDepth == 0)
         {
-            abq();
+            FreeOwnerObject();
         }
     }
 
@@ -2702,9 +2702,9 @@ internal partial class Module1
         if (EnsureAndCheckOwner() == num)
         {
             IntPtr intPtr = Marshal.AllocHGlobal(128);
-            oc = (delegate*<void>*)_encode_pointer(intPtr.ToPointer());
-            od = oc;
-            ob = 32u;
+            __onexitbegin_m = (delegate*<void>*)_encode_pointer(intPtr.ToPointer());
+            __onexitend_m = __onexitbegin_m;
+            __exit_list_size = 32u;
             result = 1;
         }
         return result;
