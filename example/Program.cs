@@ -95,7 +95,7 @@ internal static unsafe class Program
         }
         AdWindowsTaskDialogAutoResolve* dialog = (AdWindowsTaskDialogAutoResolve*)Allocate(typeof(AdWindowsTaskDialogAutoResolve), 4);
         Module1.AllocateEmptyHandle((GcHandleBox*)dialog);
-        Module1.SetTaskDialogTarget((bc*)dialog, new TaskDialog { WindowTitle = "Duplicate instances" });
+        Module1.SetTaskDialogTarget((TaskDialogHandle*)dialog, new TaskDialog { WindowTitle = "Duplicate instances" });
     }
 
     // An edit-mode manager as Revit lays it out: its runtime class, then whether its edit mode is active.

@@ -9,9 +9,9 @@ public unsafe class HandleTests
     {
         AdWindowsTaskDialogAutoResolve* dialog = Revit.New<AdWindowsTaskDialogAutoResolve>(4);
         Module1.AllocateEmptyHandle((GcHandleBox*)dialog);
-        Module1.SetTaskDialogTarget((bc*)dialog, new TaskDialog { WindowTitle = "Unresolved references" });
+        Module1.SetTaskDialogTarget((TaskDialogHandle*)dialog, new TaskDialog { WindowTitle = "Unresolved references" });
         Assert.Contains("TaskDialog shown: Unresolved references", Revit.Output(() => Module1.ShowAutoResolveTaskDialog(dialog)));
-        Module1.FreeTaskDialogHandle((bc*)dialog);
+        Module1.FreeTaskDialogHandle((TaskDialogHandle*)dialog);
     }
 
     [Fact]

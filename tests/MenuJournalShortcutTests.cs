@@ -88,7 +88,7 @@ public unsafe class MenuJournalShortcutTests
         Assert.False(Module1.IsShortcutFileDirty(file));
         *((byte*)file + 0x24) = 1;
         Assert.True(Module1.IsShortcutFileDirty(file));
-        cw* owner = Revit.New<cw>(4);
+        ShortcutsHelperPointer* owner = Revit.New<ShortcutsHelperPointer>(4);
         int* helper = (int*)Revit.New<ShortcutsHelper>(8);
         helper[0] = 11;
         helper[1] = 12;

@@ -22,14 +22,14 @@ public unsafe class ModuleStartTests
     public void FailedInitialisationComesBackAsModuleLoadException()
     {
         int domainCount = Module1.domainCount, depth = Module1.lockDepth;
-        b.LanguageSupport first, again;
-        b.LanguageSupport* ls = Module1.CreateLanguageSupportHandle(&first);
+        CrtImplementationDetails.LanguageSupport first, again;
+        CrtImplementationDetails.LanguageSupport* ls = Module1.CreateLanguageSupportHandle(&first);
         Module1.perProcessInitialized = false;
         Module1.nativeInitialized = false;
         Module1.__native_startup_state = __enative_startup_state.__initializing;
         try
         {
-            b.ModuleLoadException e = Assert.Throws<b.ModuleLoadException>(() => Module1.InitializeNativeModule(ls));
+            CrtImplementationDetails.ModuleLoadException e = Assert.Throws<CrtImplementationDetails.ModuleLoadException>(() => Module1.InitializeNativeModule(ls));
             Assert.Equal("The C++ module failed to load while attempting to initialize the default appdomain.\n", e.Message);
             Assert.IsType<InvalidOperationException>(e.InnerException);
             Assert.Equal(domainCount, Module1.domainCount);

@@ -52,7 +52,7 @@ internal partial class Module1
     [ModuleInitializer]
     internal unsafe static void InitializeModule()
     {
-        b.LanguageSupport languageSupport;
+        CrtImplementationDetails.LanguageSupport languageSupport;
         CreateLanguageSupportHandle(&languageSupport);
         try
         {
@@ -64,7 +64,7 @@ internal partial class Module1
         }
     }
 
-    internal unsafe static void InitializeLanguageSupport(b.LanguageSupport* e)
+    internal unsafe static void InitializeLanguageSupport(CrtImplementationDetails.LanguageSupport* e)
     {
         if (NeedsDefaultDomainInitialization())
         {
@@ -217,7 +217,7 @@ internal partial class Module1
 
     internal unsafe static void ShowTaskDialog(AdWindowsTaskDialog* e)
     {
-        GetTaskDialogTarget((bc*)e).Show();
+        GetTaskDialogTarget((TaskDialogHandle*)e).Show();
     }
 
     internal static void SetConnectorProperty(string propertyName, string propertyValue)

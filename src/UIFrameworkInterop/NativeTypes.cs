@@ -148,7 +148,7 @@ internal struct ShortcutsHelper
 [NativeCppClass]
 [DebugInfoInPDB]
 [MiscellaneousBits(64)]
-internal struct cw
+internal struct ShortcutsHelperPointer
 {
 }
 [StructLayout(LayoutKind.Sequential, Size = 4)]
@@ -246,28 +246,28 @@ internal struct tagWINDOWPOS
 [NativeCppClass]
 [DebugInfoInPDB]
 [MiscellaneousBits(64)]
-internal struct bc
+internal struct TaskDialogHandle
 {
 }
 [StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 [DebugInfoInPDB]
 [MiscellaneousBits(64)]
-internal struct bd
+internal struct DialogHandle
 {
 }
 [StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 [DebugInfoInPDB]
 [MiscellaneousBits(64)]
-internal struct be
+internal struct DialogHandleBase
 {
 }
 [StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 [DebugInfoInPDB]
 [MiscellaneousBits(64)]
-internal struct bz
+internal struct PaletteManagerHandle
 {
 }
 [StructLayout(LayoutKind.Sequential, Size = 8)]
@@ -469,14 +469,14 @@ internal static class ATL
     [NativeCppClass]
     [DebugInfoInPDB]
     [MiscellaneousBits(64)]
-    internal struct az
+    internal struct CStringT
     {
     }
     [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     [DebugInfoInPDB]
     [MiscellaneousBits(64)]
-    internal struct ba
+    internal struct CSimpleStringT
     {
     }
     [StructLayout(LayoutKind.Sequential, Size = 4)]
@@ -553,7 +553,7 @@ internal static class DebugModeTable
     {
     }
 }
-internal static class b
+internal static class CrtImplementationDetails
 {
     internal static class Progress
     {

@@ -19,22 +19,22 @@ internal partial class Module1
     internal static int exitGuard;
 
     [FixedAddressValueType]
-    internal static b.Progress.State progressStateC;
+    internal static CrtImplementationDetails.Progress.State progressStateC;
 
     [FixedAddressValueType]
     internal static bool startupFlag;
 
     [FixedAddressValueType]
-    internal static b.Progress.State progressStateH;
+    internal static CrtImplementationDetails.Progress.State progressStateH;
 
     [FixedAddressValueType]
     internal static int exitRegistered;
 
     [FixedAddressValueType]
-    internal static b.Progress.State progressStateM;
+    internal static CrtImplementationDetails.Progress.State progressStateM;
 
     [FixedAddressValueType]
-    internal static b.Progress.State progressStateP;
+    internal static CrtImplementationDetails.Progress.State progressStateP;
 
     [FixedAddressValueType]
     internal static uint __exit_list_size_app_domain;
@@ -345,22 +345,22 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
     [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
-    public unsafe static extern int CompareAtlString(ATL.az* p0, char* p1);
+    public unsafe static extern int CompareAtlString(ATL.CStringT* p0, char* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
     [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
-    public unsafe static extern char* GetAtlStringChars(ATL.ba* p0);
+    public unsafe static extern char* GetAtlStringChars(ATL.CSimpleStringT* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
     [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
-    public unsafe static extern void ReleaseAtlString(ATL.az* p0);
+    public unsafe static extern void ReleaseAtlString(ATL.CStringT* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
     [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
-    public unsafe static extern ATL.ba* InitAtlStringMgr(ATL.ba* p0, ATL.IAtlStringMgr* p1);
+    public unsafe static extern ATL.CSimpleStringT* InitAtlStringMgr(ATL.CSimpleStringT* p0, ATL.IAtlStringMgr* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
@@ -370,17 +370,17 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
     [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
-    public unsafe static extern void ReleaseAtlStringMgr(ATL.ba* p0);
+    public unsafe static extern void ReleaseAtlStringMgr(ATL.CSimpleStringT* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
     [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
-    public unsafe static extern ATL.az* AssignAtlString(ATL.az* p0, char* p1);
+    public unsafe static extern ATL.CStringT* AssignAtlString(ATL.CStringT* p0, char* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
     [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
-    public unsafe static extern ATL.az* AppendAtlString(ATL.az* p0, char* p1);
+    public unsafe static extern ATL.CStringT* AppendAtlString(ATL.CStringT* p0, char* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
@@ -498,7 +498,7 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
     [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
-    public unsafe static extern void InsertComboItem(CComboBox* p0, int p1, ATL.az* p2);
+    public unsafe static extern void InsertComboItem(CComboBox* p0, int p1, ATL.CStringT* p2);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
@@ -589,7 +589,7 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
     [DllImport("RevitNative", CallingConvention = CallingConvention.ThisCall, CharSet = CharSet.Unicode, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
-    public unsafe static extern ATL.az* TrimAtlString(ATL.az* p0);
+    public unsafe static extern ATL.CStringT* TrimAtlString(ATL.CStringT* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [PreserveSig]
@@ -713,7 +713,7 @@ internal partial class Module1
     [PreserveSig]
     public static void ReportExceptionMessage(string message, Exception innerException)
     {
-        throw new b.ModuleLoadException(message, innerException);
+        throw new CrtImplementationDetails.ModuleLoadException(message, innerException);
     }
 
     [SuppressUnmanagedCodeSecurity]
@@ -866,7 +866,7 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough]
-    internal unsafe static void FreeTaskDialogHandle(bc* e)
+    internal unsafe static void FreeTaskDialogHandle(TaskDialogHandle* e)
     {
         GCHandle gCHandle = (GCHandle)(IntPtr)(*(int*)e);
         gCHandle.Free();
@@ -874,21 +874,21 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough]
-    internal unsafe static bc* SetTaskDialogTarget(bc* e, Autodesk.Windows.TaskDialog t)
+    internal unsafe static TaskDialogHandle* SetTaskDialogTarget(TaskDialogHandle* e, Autodesk.Windows.TaskDialog t)
     {
         GCHandle gCHandle = (GCHandle)(IntPtr)(*(int*)e);
         gCHandle.Target = t;
         return e;
     }
 
-    internal unsafe static Autodesk.Windows.TaskDialog GetTaskDialogTarget(bc* e)
+    internal unsafe static Autodesk.Windows.TaskDialog GetTaskDialogTarget(TaskDialogHandle* e)
     {
         GCHandle gCHandle = (GCHandle)(IntPtr)(*(int*)e);
         return (Autodesk.Windows.TaskDialog)gCHandle.Target;
     }
 
     [DebuggerStepThrough]
-    internal unsafe static void FreeDialogHandle(bd* e)
+    internal unsafe static void FreeDialogHandle(DialogHandle* e)
     {
         GCHandle gCHandle = (GCHandle)(IntPtr)(*(int*)e);
         gCHandle.Free();
@@ -896,7 +896,7 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough]
-    internal unsafe static void FreeDialogHandleBase(be* e)
+    internal unsafe static void FreeDialogHandleBase(DialogHandleBase* e)
     {
         GCHandle gCHandle = (GCHandle)(IntPtr)(*(int*)e);
         gCHandle.Free();
@@ -1570,12 +1570,12 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool AreAtlStringsEqual(ATL.az* str1, ATL.az* str2)
+    internal unsafe static bool AreAtlStringsEqual(ATL.CStringT* str1, ATL.CStringT* str2)
     {
-        return (byte)((CompareAtlString(str1, GetAtlStringChars((ATL.ba*)str2)) == 0) ? 1 : 0) != 0;
+        return (byte)((CompareAtlString(str1, GetAtlStringChars((ATL.CSimpleStringT*)str2)) == 0) ? 1 : 0) != 0;
     }
 
-    internal unsafe static Autodesk.Internal.InfoCenter.PaletteMgr GetPaletteManager(bz* e)
+    internal unsafe static Autodesk.Internal.InfoCenter.PaletteMgr GetPaletteManager(PaletteManagerHandle* e)
     {
         GCHandle gCHandle = (GCHandle)(IntPtr)(*(int*)e);
         return (Autodesk.Internal.InfoCenter.PaletteMgr)gCHandle.Target;
@@ -2369,7 +2369,7 @@ internal partial class Module1
         return (byte)(!IsEqualCuIterator((std.cu.const_iterator*)((nint)e + 4), _X) ? 1 : 0) != 0;
     }
 
-    internal unsafe static void ReleaseShortcutsHelper(cw* e)
+    internal unsafe static void ReleaseShortcutsHelper(ShortcutsHelperPointer* e)
     {
         ShortcutsHelper* ptr = (ShortcutsHelper*)(nint)(*(int*)e);
         if (ptr != null)
@@ -2455,32 +2455,32 @@ internal partial class Module1
 
     internal unsafe static void ResetProgressStateM()
     {
-        progressStateM = (b.Progress.State)0;
+        progressStateM = (CrtImplementationDetails.Progress.State)0;
     }
 
     internal unsafe static void ResetProgressStateH()
     {
-        progressStateH = (b.Progress.State)0;
+        progressStateH = (CrtImplementationDetails.Progress.State)0;
     }
 
     internal unsafe static void ResetProgressStateP()
     {
-        progressStateP = (b.Progress.State)0;
+        progressStateP = (CrtImplementationDetails.Progress.State)0;
     }
 
     internal unsafe static void ResetProgressStateC()
     {
-        progressStateC = (b.Progress.State)0;
+        progressStateC = (CrtImplementationDetails.Progress.State)0;
     }
 
-    internal unsafe static void InitializeDefaultAppDomain(b.LanguageSupport* e)
+    internal unsafe static void InitializeDefaultAppDomain(CrtImplementationDetails.LanguageSupport* e)
     {
         SetHandleMessage((GcHandleBox*)e, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
         InitializeDefaultDomain();
     }
 
     [DebuggerStepThrough]
-    internal unsafe static void RegisterProcessExitHandler(b.LanguageSupport* e)
+    internal unsafe static void RegisterProcessExitHandler(CrtImplementationDetails.LanguageSupport* e)
     {
         SetHandleMessage((GcHandleBox*)e, "The C++ module failed to load during registration for the unload events.\n");
         RegisterUnloadHandler(new EventHandler(OnProcessExitEvent));
@@ -2522,7 +2522,7 @@ internal partial class Module1
 
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
     [DebuggerStepThrough]
-    internal unsafe static void HandleInitFailure(b.LanguageSupport* e, Exception innerException)
+    internal unsafe static void HandleInitFailure(CrtImplementationDetails.LanguageSupport* e, Exception innerException)
     {
         try
         {
@@ -2545,7 +2545,7 @@ internal partial class Module1
 
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
     [DebuggerStepThrough]
-    internal unsafe static void InitializeNativeModule(b.LanguageSupport* e)
+    internal unsafe static void InitializeNativeModule(CrtImplementationDetails.LanguageSupport* e)
     {
         bool flag = false;
         RuntimeHelpers.PrepareConstrainedRegions();
@@ -2581,13 +2581,13 @@ internal partial class Module1
         }
     }
 
-    internal unsafe static b.LanguageSupport* CreateLanguageSupportHandle(b.LanguageSupport* e)
+    internal unsafe static CrtImplementationDetails.LanguageSupport* CreateLanguageSupportHandle(CrtImplementationDetails.LanguageSupport* e)
     {
         AllocateEmptyHandle((GcHandleBox*)e);
         return e;
     }
 
-    internal unsafe static void FreeLanguageSupportHandle(b.LanguageSupport* e)
+    internal unsafe static void FreeLanguageSupportHandle(CrtImplementationDetails.LanguageSupport* e)
     {
         FreeStringHandleEntry((GcHandleBox*)e);
     }
@@ -2727,7 +2727,7 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal static ModuleHandle GetThisModuleHandle()
     {
-        return typeof(b.ThisModule).Module.ModuleHandle;
+        return typeof(CrtImplementationDetails.ThisModule).Module.ModuleHandle;
     }
 
     [DebuggerStepThrough]
