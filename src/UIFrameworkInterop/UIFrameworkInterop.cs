@@ -820,7 +820,7 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool CanRunDebugJournalCommand(DebugJournalUIState* e, ACommandContext* t)
+    internal unsafe static bool CanRunDebugJournalCommand(DebugJournalUIState* e, ACommandContext* context)
     {
         return true;
     }
@@ -841,7 +841,7 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool CanReloadXaml(ReloadXamlHandler* e, ACommandContext* t)
+    internal unsafe static bool CanReloadXaml(ReloadXamlHandler* e, ACommandContext* context)
     {
         uint num = (uint)(*(int*)((nint)e + 12));
         if ((byte)((num == 49829) ? 1 : 0) == 0 && (byte)((num == 49788) ? 1 : 0) == 0)
@@ -874,10 +874,10 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough]
-    internal unsafe static TaskDialogHandle* SetTaskDialogTarget(TaskDialogHandle* e, Autodesk.Windows.TaskDialog t)
+    internal unsafe static TaskDialogHandle* SetTaskDialogTarget(TaskDialogHandle* e, Autodesk.Windows.TaskDialog dialog)
     {
         GCHandle gCHandle = (GCHandle)(IntPtr)(*(int*)e);
-        gCHandle.Target = t;
+        gCHandle.Target = dialog;
         return e;
     }
 
@@ -1021,8 +1021,8 @@ internal partial class Module1
     internal unsafe static void HideDialogBarControl(ApplicationStatusBarWrapper* e, AString* strDialogId, AString* strControlId)
     {
         string id = new string(GetStringChars(strDialogId));
-        string id2 = new string(GetStringChars(strControlId));
-        if (DialogBarService.hidePromotedControl(id, id2))
+        string controlId = new string(GetStringChars(strControlId));
+        if (DialogBarService.hidePromotedControl(id, controlId))
         {
             List<string> list = new List<string>();
             list.Add(id);
@@ -1038,23 +1038,23 @@ internal partial class Module1
         return DialogBarService.simulateCommandOnBar(id, controlId);
     }
 
-    internal unsafe static ApplicationStatusBarWrapperBase.ControlState* GetDialogBarControlState(ApplicationStatusBarWrapper* e, ApplicationStatusBarWrapperBase.ControlState* t, AString* strDialogId, AString* strControlId)
+    internal unsafe static ApplicationStatusBarWrapperBase.ControlState* GetDialogBarControlState(ApplicationStatusBarWrapper* e, ApplicationStatusBarWrapperBase.ControlState* state, AString* strDialogId, AString* strControlId)
     {
-        *(sbyte*)t = 0;
-        *(sbyte*)((nint)t + 1) = 0;
-        *(sbyte*)((nint)t + 2) = 0;
+        *(sbyte*)state = 0;
+        *(sbyte*)((nint)state + 1) = 0;
+        *(sbyte*)((nint)state + 2) = 0;
         string id = new string(GetStringChars(strDialogId));
-        string id2 = new string(GetStringChars(strControlId));
-        UIFrameworkServices.CanExecuteReturn? canExecuteReturn = DialogBarService.canExecute(id, id2);
+        string controlId = new string(GetStringChars(strControlId));
+        UIFrameworkServices.CanExecuteReturn? canExecuteReturn = DialogBarService.canExecute(id, controlId);
         if (canExecuteReturn.HasValue)
         {
             UIFrameworkServices.CanExecuteReturn value = canExecuteReturn.Value;
-            *(bool*)t = value.Enabled;
+            *(bool*)state = value.Enabled;
             UIFrameworkServices.CanExecuteReturn value2 = canExecuteReturn.Value;
-            *(bool*)((nint)t + 1) = value2.Visible;
+            *(bool*)((nint)state + 1) = value2.Visible;
         }
-        *(bool*)((nint)t + 2) = DialogBarService.isChecked(id, id2);
-        return t;
+        *(bool*)((nint)state + 2) = DialogBarService.isChecked(id, controlId);
+        return state;
     }
 
     internal unsafe static void SetStatusBarPrompt(ApplicationStatusBarWrapper* e, AString* prompt)
@@ -1091,10 +1091,10 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool ProcessRibbonKey(ARibbonControlWrapper* e, tagMSG* pMsg)
     {
-        IntPtr rootHwnd = (IntPtr)(*(int*)((nint)pMsg + 12));
-        IntPtr hwndThread = (IntPtr)(*(int*)((nint)pMsg + 8));
-        IntPtr msg = (IntPtr)(*(int*)pMsg);
-        return ComponentManager.ProcessKey((uint)(*(int*)((nint)pMsg + 4)), hwndThread, rootHwnd, msg);
+        IntPtr lParam = (IntPtr)(*(int*)((nint)pMsg + 12));
+        IntPtr wParam = (IntPtr)(*(int*)((nint)pMsg + 8));
+        IntPtr hwnd = (IntPtr)(*(int*)pMsg);
+        return ComponentManager.ProcessKey((uint)(*(int*)((nint)pMsg + 4)), wParam, lParam, hwnd);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -1280,93 +1280,93 @@ internal partial class Module1
         }
     }
 
-    internal static void OnInfoToolbarItemClicked(object P_0, Autodesk.Internal.InfoCenter.InfoToolbarItemClickedEventArgs args)
+    internal static void OnInfoToolbarItemClicked(object sender, Autodesk.Internal.InfoCenter.InfoToolbarItemClickedEventArgs args)
     {
         if (args == null)
         {
             Debug.WriteLine("OnToolbarButtonClicked called with NULL argument");
             return;
         }
-        string text;
-        string text2 = null;
+        string eventName;
+        string details = null;
         if (args.PaletteIndex == 0)
         {
-            text = "Search Button Clicked";
-            text2 = "[Query String]:";
-            text2 += args.QueryText;
+            eventName = "Search Button Clicked";
+            details = "[Query String]:";
+            details += args.QueryText;
         }
         else if (args.PaletteIndex == 1)
         {
-            text = "Subscription Center Button Clicked";
+            eventName = "Subscription Center Button Clicked";
         }
         else if (args.PaletteIndex == 2)
         {
-            text = "Communication Center Button Clicked";
+            eventName = "Communication Center Button Clicked";
         }
         else if (args.PaletteIndex == 3)
         {
-            text = "Favorites Button Clicked";
+            eventName = "Favorites Button Clicked";
         }
         else
         {
             Debug.Assert(condition: false, "ERROR: Unknown Button Clicked");
-            text = null;
+            eventName = null;
         }
-        if (text != null)
+        if (eventName != null)
         {
-            CommCtrConnector.RecordJournalAndCIPEvent(text, text2, true);
+            CommCtrConnector.RecordJournalAndCIPEvent(eventName, details, true);
         }
     }
 
-    internal static void OnInfoCenterItemLaunched(object P_0, Autodesk.Internal.InfoCenter.IcLaunchEventArgs args)
+    internal static void OnInfoCenterItemLaunched(object sender, Autodesk.Internal.InfoCenter.IcLaunchEventArgs args)
     {
         if (args == null)
         {
             Debug.WriteLine("OnIcLaunch called with NULL argument");
             return;
         }
-        string text = "InfoCenter Item Clicked";
-        string text2 = "[Group]:";
-        text2 += args.mGroup;
-        text2 += " [Category]:";
-        text2 += args.mCategory;
-        text2 += " [Title]:";
-        text2 += args.mTitle;
-        text2 += " [URL]:";
-        text2 += args.mUrl;
-        CommCtrConnector.RecordJournalAndCIPEvent(text, text2, true);
+        string eventName = "InfoCenter Item Clicked";
+        string details = "[Group]:";
+        details += args.mGroup;
+        details += " [Category]:";
+        details += args.mCategory;
+        details += " [Title]:";
+        details += args.mTitle;
+        details += " [URL]:";
+        details += args.mUrl;
+        CommCtrConnector.RecordJournalAndCIPEvent(eventName, details, true);
     }
 
-    internal static void OnSettingsDialogLaunched(object sender, EventArgs P_1)
+    internal static void OnSettingsDialogLaunched(object sender, EventArgs args)
     {
         if (sender == null)
         {
             Debug.WriteLine("OnSettingsDialogLaunched called with NULL sender object");
             return;
         }
-        string text = "Settings Dialog Launched from ";
+        string eventName = "Settings Dialog Launched from ";
         if (sender.ToString() == "Autodesk.Private.InfoCenter.SearchOptions")
         {
-            text += "Search drop-down menu";
+            eventName += "Search drop-down menu";
         }
         else if (sender.ToString() == "Autodesk.Private.InfoCenter.CommunicationCenter")
         {
-            text += "Communication Center";
+            eventName += "Communication Center";
         }
         else if (sender.ToString() == "Autodesk.Private.InfoCenter.InfoPalette" || sender.ToString() == "Autodesk.Private.InfoCenter.SubscriptionInfoPalette")
         {
-            text += ((Autodesk.Private.InfoCenter.InfoPalette)sender).PaletteName;
-            text += " Palette";
+            eventName += ((Autodesk.Private.InfoCenter.InfoPalette)sender).PaletteName;
+            eventName += " Palette";
         }
         else
         {
             Debug.Assert(condition: false, "ERROR: Settings Dialog Launched from Unknown location: " + sender.ToString());
             return;
         }
-        CommCtrConnector.RecordJournalAndCIPEvent(text, null, true);
+        CommCtrConnector.RecordJournalAndCIPEvent(eventName, null, true);
     }
 
-    internal static void OnHelpClicked(object P_0, Autodesk.Internal.InfoCenter.HelpEventArgs args)
+    internal static void OnHelpClicked(object sender, Autodesk.Internal.InfoCenter.HelpEventArgs args)
     {
         bool isChmFile = true;
         if (args == null)
@@ -1374,58 +1374,58 @@ internal partial class Module1
             Debug.WriteLine("OnHelpClicked called with NULL argument");
             return;
         }
-        string text = "InfoCenter Help Button Clicked";
-        string text2 = "";
+        string eventName = "InfoCenter Help Button Clicked";
+        string details = "";
         if (args.IsChmFile == isChmFile)
         {
-            text2 += "[CHM File Name]:";
-            text2 += args.ChmFilename;
-            text2 += " [Topic]:";
-            text2 += args.Topic;
+            details += "[CHM File Name]:";
+            details += args.ChmFilename;
+            details += " [Topic]:";
+            details += args.Topic;
         }
         else
         {
-            text2 += "[URL]:";
-            text2 += args.Uri;
+            details += "[URL]:";
+            details += args.Uri;
         }
-        CommCtrConnector.RecordJournalAndCIPEvent(text, text2, true);
+        CommCtrConnector.RecordJournalAndCIPEvent(eventName, details, true);
     }
 
-    internal static void OnPaletteClosed(object sender, EventArgs P_1)
+    internal static void OnPaletteClosed(object sender, EventArgs args)
     {
         if (sender == null)
         {
             Debug.WriteLine("OnPaletteClosed called with NULL sender object");
             return;
         }
-        string text = ((Autodesk.Private.InfoCenter.InfoPalette)sender).PaletteName;
-        text += " Palette Closed";
-        CommCtrConnector.RecordJournalAndCIPEvent(text, null, true);
+        string eventName = ((Autodesk.Private.InfoCenter.InfoPalette)sender).PaletteName;
+        eventName += " Palette Closed";
+        CommCtrConnector.RecordJournalAndCIPEvent(eventName, null, true);
     }
 
-    internal static void OnPalettePinStateToggled(object sender, EventArgs P_1)
+    internal static void OnPalettePinStateToggled(object sender, EventArgs args)
     {
         if (sender == null)
         {
             Debug.WriteLine("OnPalettePinStateToggled called with NULL sender object");
             return;
         }
-        string text = ((Autodesk.Private.InfoCenter.InfoPalette)sender).PaletteName;
-        text += " Palette's Pin State Toggled";
-        CommCtrConnector.RecordJournalAndCIPEvent(text, null, true);
+        string eventName = ((Autodesk.Private.InfoCenter.InfoPalette)sender).PaletteName;
+        eventName += " Palette's Pin State Toggled";
+        CommCtrConnector.RecordJournalAndCIPEvent(eventName, null, true);
     }
 
-    internal static void OnRssCollectionChanged(object P_0, System.Collections.Specialized.NotifyCollectionChangedEventArgs args)
+    internal static void OnRssCollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs args)
     {
         if (args == null)
         {
             Debug.WriteLine("OnRssCollectionChanged called with NULL argument");
             return;
         }
-        string text;
+        string details;
         if (args.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Add)
         {
-            string text2 = "RSS Feed Added";
+            string eventName = "RSS Feed Added";
             for (int i = 0; i < args.NewItems.Count; i++)
             {
                 Autodesk.Internal.InfoCenter.ConfigurationUnit configurationUnit = (Autodesk.Internal.InfoCenter.ConfigurationUnit)args.NewItems[i];
@@ -1434,22 +1434,22 @@ internal partial class Module1
                     Debug.Assert(condition: false, "ERROR: New RSS Feed added is NULL");
                     continue;
                 }
-                text = "[Checked]: ";
-                text += ((!configurationUnit.Checked) ? "No" : "Yes");
-                text += " [Subscription name]: ";
-                text += configurationUnit.Name;
-                text += " [Items to Display]: ";
-                text += configurationUnit.DisplayNum;
-                text += " [Source]: ";
-                text += configurationUnit.Url;
-                text += " [Description]: ";
-                text += configurationUnit.Description;
-                CommCtrConnector.RecordJournalAndCIPEvent(text2, text, true);
+                details = "[Checked]: ";
+                details += ((!configurationUnit.Checked) ? "No" : "Yes");
+                details += " [Subscription name]: ";
+                details += configurationUnit.Name;
+                details += " [Items to Display]: ";
+                details += configurationUnit.DisplayNum;
+                details += " [Source]: ";
+                details += configurationUnit.Url;
+                details += " [Description]: ";
+                details += configurationUnit.Description;
+                CommCtrConnector.RecordJournalAndCIPEvent(eventName, details, true);
             }
         }
         else if (args.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Remove)
         {
-            string text3 = "RSS Feed Removed";
+            string eventName = "RSS Feed Removed";
             for (int j = 0; j < args.OldItems.Count; j++)
             {
                 Autodesk.Internal.InfoCenter.ConfigurationUnit configurationUnit2 = (Autodesk.Internal.InfoCenter.ConfigurationUnit)args.OldItems[j];
@@ -1458,17 +1458,17 @@ internal partial class Module1
                     Debug.Assert(condition: false, "ERROR: Old RSS Feed removed is NULL");
                     continue;
                 }
-                text = "[Checked]: ";
-                text += ((!configurationUnit2.Checked) ? "No" : "Yes");
-                text += " [Subscription name]: ";
-                text += configurationUnit2.Name;
-                text += " [Items to Display]: ";
-                text += configurationUnit2.DisplayNum;
-                text += " [Source]: ";
-                text += configurationUnit2.Url;
-                text += " [Description]: ";
-                text += configurationUnit2.Description;
-                CommCtrConnector.RecordJournalAndCIPEvent(text3, text, true);
+                details = "[Checked]: ";
+                details += ((!configurationUnit2.Checked) ? "No" : "Yes");
+                details += " [Subscription name]: ";
+                details += configurationUnit2.Name;
+                details += " [Items to Display]: ";
+                details += configurationUnit2.DisplayNum;
+                details += " [Source]: ";
+                details += configurationUnit2.Url;
+                details += " [Description]: ";
+                details += configurationUnit2.Description;
+                CommCtrConnector.RecordJournalAndCIPEvent(eventName, details, true);
             }
         }
         else
@@ -1477,17 +1477,17 @@ internal partial class Module1
         }
     }
 
-    internal static void OnSearchLocationCollectionChanged(object P_0, System.Collections.Specialized.NotifyCollectionChangedEventArgs args)
+    internal static void OnSearchLocationCollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs args)
     {
         if (args == null)
         {
             Debug.WriteLine("OnSearchCollectionChanged called with NULL argument");
             return;
         }
-        string text;
+        string details;
         if (args.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Add)
         {
-            string text2 = "Search Location Added";
+            string eventName = "Search Location Added";
             for (int i = 0; i < args.NewItems.Count; i++)
             {
                 Autodesk.Internal.InfoCenter.ConfigurationUnit configurationUnit = (Autodesk.Internal.InfoCenter.ConfigurationUnit)args.NewItems[i];
@@ -1496,24 +1496,24 @@ internal partial class Module1
                     Debug.Assert(condition: false, "ERROR: New Search Location added is NULL");
                     continue;
                 }
-                text = "[Checked]: ";
-                text += ((!configurationUnit.Checked) ? "No" : "Yes");
-                text += " [Search Location]: ";
-                text += configurationUnit.Name;
-                text += " [Group]: ";
-                text += configurationUnit.Group;
-                text += " [Items to Display]: ";
-                text += configurationUnit.DisplayNum;
-                text += " [Source]: ";
-                text += configurationUnit.Url;
-                text += " [Description]: ";
-                text += configurationUnit.Description;
-                CommCtrConnector.RecordJournalAndCIPEvent(text2, text, true);
+                details = "[Checked]: ";
+                details += ((!configurationUnit.Checked) ? "No" : "Yes");
+                details += " [Search Location]: ";
+                details += configurationUnit.Name;
+                details += " [Group]: ";
+                details += configurationUnit.Group;
+                details += " [Items to Display]: ";
+                details += configurationUnit.DisplayNum;
+                details += " [Source]: ";
+                details += configurationUnit.Url;
+                details += " [Description]: ";
+                details += configurationUnit.Description;
+                CommCtrConnector.RecordJournalAndCIPEvent(eventName, details, true);
             }
         }
         else if (args.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Remove)
         {
-            string text3 = "Search Location Removed";
+            string eventName = "Search Location Removed";
             for (int j = 0; j < args.OldItems.Count; j++)
             {
                 Autodesk.Internal.InfoCenter.ConfigurationUnit configurationUnit2 = (Autodesk.Internal.InfoCenter.ConfigurationUnit)args.OldItems[j];
@@ -1522,19 +1522,19 @@ internal partial class Module1
                     Debug.Assert(condition: false, "ERROR: Old Search Location removed is NULL");
                     continue;
                 }
-                text = "[Checked]: ";
-                text += ((!configurationUnit2.Checked) ? "No" : "Yes");
-                text += " [Search Location]: ";
-                text += configurationUnit2.Name;
-                text += " [Group]: ";
-                text += configurationUnit2.Group;
-                text += " [Items to Display]: ";
-                text += configurationUnit2.DisplayNum;
-                text += " [Source]: ";
-                text += configurationUnit2.Url;
-                text += " [Description]: ";
-                text += configurationUnit2.Description;
-                CommCtrConnector.RecordJournalAndCIPEvent(text3, text, true);
+                details = "[Checked]: ";
+                details += ((!configurationUnit2.Checked) ? "No" : "Yes");
+                details += " [Search Location]: ";
+                details += configurationUnit2.Name;
+                details += " [Group]: ";
+                details += configurationUnit2.Group;
+                details += " [Items to Display]: ";
+                details += configurationUnit2.DisplayNum;
+                details += " [Source]: ";
+                details += configurationUnit2.Url;
+                details += " [Description]: ";
+                details += configurationUnit2.Description;
+                CommCtrConnector.RecordJournalAndCIPEvent(eventName, details, true);
             }
         }
         else
@@ -1543,30 +1543,30 @@ internal partial class Module1
         }
     }
 
-    internal static void OnSearchDropDownClicked(object P_0, Autodesk.Internal.InfoCenter.SearchLocationClickedEventArgs args)
+    internal static void OnSearchDropDownClicked(object sender, Autodesk.Internal.InfoCenter.SearchLocationClickedEventArgs args)
     {
         if (args == null)
         {
             Debug.WriteLine("OnSearchDropDownClicked called with NULL argument");
             return;
         }
-        string text = "Search drop-down menu's Item Clicked";
-        string text2 = "";
+        string eventName = "Search drop-down menu's Item Clicked";
+        string details = "";
         if (args.SearchAll)
         {
-            text2 += "Search All";
+            details += "Search All";
         }
         else
         {
-            text2 += "[Search Group]:";
-            text2 += args.SearchGroup;
+            details += "[Search Group]:";
+            details += args.SearchGroup;
             if (!string.IsNullOrEmpty(args.SearchCategory))
             {
-                text2 += " [Search Category]:";
-                text2 += args.SearchCategory;
+                details += " [Search Category]:";
+                details += args.SearchCategory;
             }
         }
-        CommCtrConnector.RecordJournalAndCIPEvent(text, text2, true);
+        CommCtrConnector.RecordJournalAndCIPEvent(eventName, details, true);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -1664,7 +1664,7 @@ internal partial class Module1
         CommCtrConnector.DisposeInfoCenterPaletteManager();
     }
 
-    internal static void OnInfoCenterHelpInvoked(object P_0, Autodesk.Internal.InfoCenter.HelpEventArgs args)
+    internal static void OnInfoCenterHelpInvoked(object sender, Autodesk.Internal.InfoCenter.HelpEventArgs args)
     {
         CommCtrConnector.InvokeHelp(args.ChmFilename, args.Topic);
     }
@@ -1709,7 +1709,7 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool CanRunShortcutDialog(ShortcutDialogHandler* e, ACommandContext* t)
+    internal unsafe static bool CanRunShortcutDialog(ShortcutDialogHandler* e, ACommandContext* context)
     {
         return true;
     }
@@ -1884,9 +1884,9 @@ internal partial class Module1
         return IsCurrentDocumentUIType(type);
     }
 
-    internal unsafe static void SetThemeFromOption(DLLAccess_UIFrameworkInteropImpl* e, int t)
+    internal unsafe static void SetThemeFromOption(DLLAccess_UIFrameworkInteropImpl* e, int option)
     {
-        switch (t)
+        switch (option)
         {
             case 0:
                 ComponentManager.CurrentTheme = Autodesk.Internal.Windows.Themes.Light;
@@ -2209,20 +2209,20 @@ internal partial class Module1
         {
             return false;
         }
-        string text = new string(GetStringBuffer(id));
-        if (ComponentManager.QuickAccessToolBar != null && FindRibbonItemById(ComponentManager.QuickAccessToolBar.StandardCommands, text) != null)
+        string commandId = new string(GetStringBuffer(id));
+        if (ComponentManager.QuickAccessToolBar != null && FindRibbonItemById(ComponentManager.QuickAccessToolBar.StandardCommands, commandId) != null)
         {
             return true;
         }
-        if (ComponentManager.InfoCenterToolBar != null && ((Autodesk.Private.Windows.ToolBars.ToolBarControl)(object)ComponentManager.InfoCenterToolBar).Source != null && FindRibbonItemById(((Autodesk.Private.Windows.ToolBars.ToolBarControl)(object)ComponentManager.InfoCenterToolBar).Source.Items, text) != null)
+        if (ComponentManager.InfoCenterToolBar != null && ((Autodesk.Private.Windows.ToolBars.ToolBarControl)(object)ComponentManager.InfoCenterToolBar).Source != null && FindRibbonItemById(((Autodesk.Private.Windows.ToolBars.ToolBarControl)(object)ComponentManager.InfoCenterToolBar).Source.Items, commandId) != null)
         {
             return true;
         }
-        if (FindApplicationMenuItem(text) != null)
+        if (FindApplicationMenuItem(commandId) != null)
         {
             return true;
         }
-        if (RevitRibbonControl.RibbonControl != null && RevitRibbonControl.RibbonControl.findRibbonItemByCommandControlId(text))
+        if (RevitRibbonControl.RibbonControl != null && RevitRibbonControl.RibbonControl.findRibbonItemByCommandControlId(commandId))
         {
             return true;
         }
@@ -2234,7 +2234,7 @@ internal partial class Module1
             {
                 foreach (Autodesk.Windows.ToolBars.ToolBarSource item in (System.Collections.ObjectModel.Collection<Autodesk.Windows.ToolBars.ToolBarSource>)(object)items)
                 {
-                    if (FindRibbonItemById(item.Items, text) != null)
+                    if (FindRibbonItemById(item.Items, commandId) != null)
                     {
                         return true;
                     }
@@ -2260,9 +2260,9 @@ internal partial class Module1
         throw new AccessViolationException();
     }
 
-    internal unsafe static GcHandleCarrier* CreateSplitButtonHandle(GcHandleCarrier* e, Autodesk.Windows.RibbonSplitButton t)
+    internal unsafe static GcHandleCarrier* CreateSplitButtonHandle(GcHandleCarrier* e, Autodesk.Windows.RibbonSplitButton target)
     {
-        IntPtr value = (IntPtr)GCHandle.Alloc(t);
+        IntPtr value = (IntPtr)GCHandle.Alloc(target);
         *(int*)e = (int)value.ToPointer();
         return e;
     }
@@ -2275,9 +2275,9 @@ internal partial class Module1
         *(int*)e = 0;
     }
 
-    internal unsafe static GcHandleHolder* CreateRibbonItemHandle(GcHandleHolder* e, Autodesk.Windows.RibbonItem t)
+    internal unsafe static GcHandleHolder* CreateRibbonItemHandle(GcHandleHolder* e, Autodesk.Windows.RibbonItem target)
     {
-        IntPtr value = (IntPtr)GCHandle.Alloc(t);
+        IntPtr value = (IntPtr)GCHandle.Alloc(target);
         *(int*)e = (int)value.ToPointer();
         return e;
     }
@@ -2296,9 +2296,9 @@ internal partial class Module1
         return (Autodesk.Windows.RibbonItem)gCHandle.Target;
     }
 
-    internal unsafe static GcHandleSlot* CreateListButtonHandle(GcHandleSlot* e, Autodesk.Windows.RibbonListButton t)
+    internal unsafe static GcHandleSlot* CreateListButtonHandle(GcHandleSlot* e, Autodesk.Windows.RibbonListButton target)
     {
-        IntPtr value = (IntPtr)GCHandle.Alloc(t);
+        IntPtr value = (IntPtr)GCHandle.Alloc(target);
         *(int*)e = (int)value.ToPointer();
         return e;
     }
@@ -2311,9 +2311,9 @@ internal partial class Module1
         *(int*)e = 0;
     }
 
-    internal unsafe static GcHandleBox* CreateStringHandle(GcHandleBox* e, string t)
+    internal unsafe static GcHandleBox* CreateStringHandle(GcHandleBox* e, string target)
     {
-        IntPtr value = (IntPtr)GCHandle.Alloc(t);
+        IntPtr value = (IntPtr)GCHandle.Alloc(target);
         *(int*)e = (int)value.ToPointer();
         return e;
     }
@@ -2332,9 +2332,9 @@ internal partial class Module1
         return (string)gCHandle.Target;
     }
 
-    internal unsafe static GcHandleCell* CreateRibbonControlHandle(GcHandleCell* e, UIFramework.RevitRibbonControl t)
+    internal unsafe static GcHandleCell* CreateRibbonControlHandle(GcHandleCell* e, UIFramework.RevitRibbonControl target)
     {
-        IntPtr value = (IntPtr)GCHandle.Alloc(t);
+        IntPtr value = (IntPtr)GCHandle.Alloc(target);
         *(int*)e = (int)value.ToPointer();
         return e;
     }
@@ -2601,10 +2601,10 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough]
-    internal unsafe static GcHandleBox* SetHandleMessage(GcHandleBox* e, string t)
+    internal unsafe static GcHandleBox* SetHandleMessage(GcHandleBox* e, string message)
     {
         GCHandle gCHandle = (GCHandle)(IntPtr)(*(int*)e);
-        gCHandle.Target = t;
+        gCHandle.Target = message;
         return e;
     }
 
