@@ -800,18 +800,18 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool IsJournalUIStateActive(JournalUIState* e)
     {
-        byte result;
+        bool result;
         switch (*(int*)((nint)e + 4))
         {
             default:
-                result = 0;
+                result = false;
                 break;
             case 0:
             case 1:
-                result = 1;
+                result = true;
                 break;
         }
-        return (byte)result != 0;
+        return result;
     }
 
     internal unsafe static ACommandHandler.Ws GetDebugJournalWsFlags(DebugJournalUIState* e)
@@ -843,8 +843,8 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool CanReloadXaml(ReloadXamlHandler* e, ACommandContext* context)
     {
-        uint num = (uint)(*(int*)((nint)e + 12));
-        if ((byte)((num == 49829) ? 1 : 0) == 0 && (byte)((num == 49788) ? 1 : 0) == 0)
+        uint commandId = (uint)(*(int*)((nint)e + 12));
+        if (commandId != 49829 && commandId != 49788)
         {
             return true;
         }
@@ -906,7 +906,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool IsNotEqualIterator(std.bh.const_iterator* e, std.bh.const_iterator* _X)
     {
-        return (byte)(!IsEqualIterator(e, _X) ? 1 : 0) != 0;
+        return !IsEqualIterator(e, _X);
     }
 
     internal unsafe static void InitStatusBarWindow(ApplicationStatusBarWrapper* e, HWND__* hWndApplicationStatusBar)
@@ -934,7 +934,7 @@ internal partial class Module1
 
     internal unsafe static void* GetStatusBarProgressScope(ApplicationStatusBarWrapper* e)
     {
-        return (void*)(IntPtr)RevitApplicationFrameStatusBar.GetCurrentPIScope();
+        return (void*)RevitApplicationFrameStatusBar.GetCurrentPIScope();
     }
 
     internal unsafe static void IncrementStatusBarProgress(ApplicationStatusBarWrapper* e, double position)
@@ -1006,8 +1006,7 @@ internal partial class Module1
         }
         GCHandle gCHandle = (GCHandle)(IntPtr)(*(int*)((nint)e + 4));
         Autodesk.Windows.ToolBars.StatusBarTraySource.ApplyRootVisual((System.Windows.Interop.HwndSource)gCHandle.Target, RevitApplicationFrameStatusBar.mStandardStatusBarTray);
-        GCHandle gCHandle2 = (GCHandle)(IntPtr)(*(int*)((nint)e + 4));
-        return (HWND__*)((System.Windows.Interop.HwndSource)gCHandle2.Target).Handle.ToPointer();
+        return (HWND__*)((System.Windows.Interop.HwndSource)gCHandle.Target).Handle.ToPointer();
     }
 
     internal unsafe static void ReleaseStatusBarWrapperHandle(ApplicationStatusBarWrapper* e)
@@ -1048,10 +1047,8 @@ internal partial class Module1
         UIFrameworkServices.CanExecuteReturn? canExecuteReturn = DialogBarService.canExecute(id, controlId);
         if (canExecuteReturn.HasValue)
         {
-            UIFrameworkServices.CanExecuteReturn value = canExecuteReturn.Value;
-            *(bool*)state = value.Enabled;
-            UIFrameworkServices.CanExecuteReturn value2 = canExecuteReturn.Value;
-            *(bool*)((nint)state + 1) = value2.Visible;
+            *(bool*)state = canExecuteReturn.Value.Enabled;
+            *(bool*)((nint)state + 1) = canExecuteReturn.Value.Visible;
         }
         *(bool*)((nint)state + 2) = DialogBarService.isChecked(id, controlId);
         return state;
@@ -1123,12 +1120,12 @@ internal partial class Module1
         RevitRibbonControl revitRibbonControl = RevitRibbonControl.RibbonControl;
         if (revitRibbonControl != null)
         {
-            uint num = (uint)(*(int*)((nint)lpwndpos + 24));
-            if ((num & 0x40u) != 0)
+            uint flags = (uint)(*(int*)((nint)lpwndpos + 24));
+            if ((flags & 0x40u) != 0)
             {
                 ((UIElement)(object)revitRibbonControl).Visibility = Visibility.Visible;
             }
-            else if ((num & 0x80u) != 0)
+            else if ((flags & 0x80u) != 0)
             {
                 ((UIElement)(object)revitRibbonControl).Visibility = Visibility.Collapsed;
             }
@@ -1176,7 +1173,7 @@ internal partial class Module1
         RevitRibbonControl revitRibbonControl = RevitRibbonControl.RibbonControl;
         if (revitRibbonControl != null)
         {
-            Size size = new Size((double)cx, (double)cy);
+            Size size = new Size(cx, cy);
             revitRibbonControl.HostWindowResized(size);
         }
     }
@@ -1191,8 +1188,8 @@ internal partial class Module1
         RevitRibbonControl revitRibbonControl = RevitRibbonControl.RibbonControl;
         if (revitRibbonControl != null)
         {
-            *(int*)((nint)e + 4) = (int)((RibbonControl)(object)revitRibbonControl).AutoHideMode;
-            ((RibbonControl)(object)revitRibbonControl).AutoHideMode = default(Autodesk.Internal.Windows.RibbonAutoHideMode);
+            *(int*)((nint)e + 4) = (int)revitRibbonControl.AutoHideMode;
+            revitRibbonControl.AutoHideMode = default(Autodesk.Internal.Windows.RibbonAutoHideMode);
         }
     }
 
@@ -1210,7 +1207,7 @@ internal partial class Module1
         RevitRibbonControl revitRibbonControl = RevitRibbonControl.RibbonControl;
         if (revitRibbonControl != null)
         {
-            ((RibbonControl)(object)revitRibbonControl).AutoHideMode = (Autodesk.Internal.Windows.RibbonAutoHideMode)(*(int*)((nint)e + 4));
+            revitRibbonControl.AutoHideMode = (Autodesk.Internal.Windows.RibbonAutoHideMode)(*(int*)((nint)e + 4));
         }
         *(int*)((nint)e + 4) = 0;
     }
@@ -1222,24 +1219,15 @@ internal partial class Module1
         {
             ItemSearcherByCmdCtrlId id = new ItemSearcherByCmdCtrlId(new string(GetStringChars(strCmdId)));
             RibbonTabWalker ribbonTabWalker = new RibbonTabWalker(id);
-            foreach (Autodesk.Windows.RibbonTab tab in ((System.Collections.ObjectModel.Collection<Autodesk.Windows.RibbonTab>)(object)((RibbonControl)(object)revitRibbonControl).Tabs))
+            foreach (Autodesk.Windows.RibbonTab tab in revitRibbonControl.Tabs)
             {
                 if (tab == null)
                 {
                     continue;
                 }
-                bool flag;
-                if (contextualTab)
+                if (contextualTab && !tab.IsContextualTab)
                 {
-                    flag = tab.IsContextualTab;
-                    if (!flag)
-                    {
-                        continue;
-                    }
-                }
-                else
-                {
-                    flag = true;
+                    continue;
                 }
                 ribbonTabWalker.Tab = tab;
                 ribbonTabWalker.process();
@@ -1368,7 +1356,6 @@ internal partial class Module1
 
     internal static void OnHelpClicked(object sender, Autodesk.Internal.InfoCenter.HelpEventArgs args)
     {
-        bool isChmFile = true;
         if (args == null)
         {
             Debug.WriteLine("OnHelpClicked called with NULL argument");
@@ -1376,7 +1363,7 @@ internal partial class Module1
         }
         string eventName = "InfoCenter Help Button Clicked";
         string details = "";
-        if (args.IsChmFile == isChmFile)
+        if (args.IsChmFile)
         {
             details += "[CHM File Name]:";
             details += args.ChmFilename;
@@ -1572,7 +1559,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool AreAtlStringsEqual(ATL.CStringT* str1, ATL.CStringT* str2)
     {
-        return (byte)((CompareAtlString(str1, GetAtlStringChars((ATL.CSimpleStringT*)str2)) == 0) ? 1 : 0) != 0;
+        return CompareAtlString(str1, GetAtlStringChars((ATL.CSimpleStringT*)str2)) == 0;
     }
 
     internal unsafe static Autodesk.Internal.InfoCenter.PaletteMgr GetPaletteManager(PaletteManagerHandle* e)
@@ -1728,7 +1715,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool IsQuickAccessToolBarAtDefault(QuickAccessToolbarWrapper* e)
     {
-        return (byte)((ComponentManager.QuickAccessToolBarLocation == default(Autodesk.Windows.ToolBars.QuickAccessToolBarLocation)) ? 1 : 0) != 0;
+        return ComponentManager.QuickAccessToolBarLocation == default(Autodesk.Windows.ToolBars.QuickAccessToolBarLocation);
     }
 
     internal static RevitRibbonControl GetRibbonHolderControl()
@@ -1805,9 +1792,9 @@ internal partial class Module1
                     return item;
                 }
                 Autodesk.Windows.ApplicationMenuItem applicationMenuItem = item as Autodesk.Windows.ApplicationMenuItem;
-                if (applicationMenuItem != null && ((RibbonMenuItem)(object)applicationMenuItem).Items != null)
+                if (applicationMenuItem != null && applicationMenuItem.Items != null)
                 {
-                    Autodesk.Windows.RibbonItem ribbonItem = FindRibbonItemById(((RibbonMenuItem)(object)applicationMenuItem).Items, id);
+                    Autodesk.Windows.RibbonItem ribbonItem = FindRibbonItemById(applicationMenuItem.Items, id);
                     if (ribbonItem != null)
                     {
                         return ribbonItem;
@@ -1904,7 +1891,7 @@ internal partial class Module1
             Autodesk.Windows.RibbonItem ribbonItem = sender as Autodesk.Windows.RibbonItem;
             if (null != ribbonItem && ribbonItem.ToolTip is RibbonToolTip)
             {
-                ((RibbonToolTipBase)(RibbonToolTip)ribbonItem.ToolTip).IsHelpEnabled = false;
+                ((RibbonToolTip)ribbonItem.ToolTip).IsHelpEnabled = false;
             }
         }
     }
@@ -1928,10 +1915,10 @@ internal partial class Module1
         RevitRibbonControl revitRibbonControl = RibbonHolder.m_ribbon;
         if (revitRibbonControl != null)
         {
-            TypeSelector typeSelector = ((RibbonControl)(object)revitRibbonControl).FindItem("TypeSelector", true) as TypeSelector;
+            TypeSelector typeSelector = revitRibbonControl.FindItem("TypeSelector", true) as TypeSelector;
             if (typeSelector != null)
             {
-                ((RibbonItem)typeSelector).IsEnabled = bEnable;
+                typeSelector.IsEnabled = bEnable;
             }
         }
     }
@@ -2014,12 +2001,12 @@ internal partial class Module1
         RevitRibbonControl revitRibbonControl = RibbonHolder.m_ribbon;
         if (revitRibbonControl != null)
         {
-            DesignOptionCombo designOptionCombo = ((RibbonControl)(object)revitRibbonControl).FindItem("DesignOptions", false) as DesignOptionCombo;
+            DesignOptionCombo designOptionCombo = revitRibbonControl.FindItem("DesignOptions", false) as DesignOptionCombo;
             if (designOptionCombo != null)
             {
                 designOptionCombo.clear();
             }
-            WorkSetCombo workSetCombo = ((RibbonControl)(object)revitRibbonControl).FindItem("workset_option", false) as WorkSetCombo;
+            WorkSetCombo workSetCombo = revitRibbonControl.FindItem("workset_option", false) as WorkSetCombo;
             if (workSetCombo != null)
             {
                 workSetCombo.clear();
@@ -2032,7 +2019,7 @@ internal partial class Module1
         RevitRibbonControl revitRibbonControl = RibbonHolder.m_ribbon;
         if (revitRibbonControl != null)
         {
-            DesignOptionCombo designOptionCombo = ((RibbonControl)(object)revitRibbonControl).FindItem("DesignOptions", false) as DesignOptionCombo;
+            DesignOptionCombo designOptionCombo = revitRibbonControl.FindItem("DesignOptions", false) as DesignOptionCombo;
             if (designOptionCombo != null)
             {
                 designOptionCombo.BuildContent();
@@ -2046,10 +2033,10 @@ internal partial class Module1
         RevitRibbonControl revitRibbonControl = RibbonHolder.m_ribbon;
         if (revitRibbonControl != null)
         {
-            WorkSetCombo workSetCombo = ((RibbonControl)(object)revitRibbonControl).FindItem("workset_option", false) as WorkSetCombo;
+            WorkSetCombo workSetCombo = revitRibbonControl.FindItem("workset_option", false) as WorkSetCombo;
             if (workSetCombo != null)
             {
-                return ((RvtRibbonCombo)workSetCombo).IsOpened;
+                return workSetCombo.IsOpened;
             }
         }
         return false;
@@ -2214,7 +2201,7 @@ internal partial class Module1
         {
             return true;
         }
-        if (ComponentManager.InfoCenterToolBar != null && ((Autodesk.Private.Windows.ToolBars.ToolBarControl)(object)ComponentManager.InfoCenterToolBar).Source != null && FindRibbonItemById(((Autodesk.Private.Windows.ToolBars.ToolBarControl)(object)ComponentManager.InfoCenterToolBar).Source.Items, commandId) != null)
+        if (ComponentManager.InfoCenterToolBar != null && ComponentManager.InfoCenterToolBar.Source != null && FindRibbonItemById(ComponentManager.InfoCenterToolBar.Source.Items, commandId) != null)
         {
             return true;
         }
@@ -2229,10 +2216,10 @@ internal partial class Module1
         Autodesk.Windows.ToolBars.StatusBarTraySource statusBarTraySource = RevitApplicationFrameStatusBar.mStandardStatusBarTray as Autodesk.Windows.ToolBars.StatusBarTraySource;
         if (statusBarTraySource != null)
         {
-            Autodesk.Windows.ToolBars.ToolBarSourceCollection items = ((Autodesk.Windows.ToolBars.ToolBarTraySource)statusBarTraySource).Items;
+            Autodesk.Windows.ToolBars.ToolBarSourceCollection items = statusBarTraySource.Items;
             if (items != null)
             {
-                foreach (Autodesk.Windows.ToolBars.ToolBarSource item in (System.Collections.ObjectModel.Collection<Autodesk.Windows.ToolBars.ToolBarSource>)(object)items)
+                foreach (Autodesk.Windows.ToolBars.ToolBarSource item in items)
                 {
                     if (FindRibbonItemById(item.Items, commandId) != null)
                     {
@@ -2366,7 +2353,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool IsNotEqualCuIterator(std.cu.iterator* e, std.cu.const_iterator* _X)
     {
-        return (byte)(!IsEqualCuIterator((std.cu.const_iterator*)((nint)e + 4), _X) ? 1 : 0) != 0;
+        return !IsEqualCuIterator((std.cu.const_iterator*)((nint)e + 4), _X);
     }
 
     internal unsafe static void ReleaseShortcutsHelper(ShortcutsHelperPointer* e)
@@ -2383,47 +2370,15 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool IsNativeDllMainActive()
     {
-        byte result;
         if (__native_dllmain_reason == uint.MaxValue)
         {
-            result = 0;
+            return true;
         }
-        else
-        {
-            int num = 1;
-            result = (byte)num;
-        }
-        byte b = (byte)result;
-        if (b == 0)
+        if (__native_vcclrit_reason != uint.MaxValue)
         {
             return true;
         }
-        byte result2;
-        if (__native_vcclrit_reason == uint.MaxValue)
-        {
-            result2 = 0;
-        }
-        else
-        {
-            int num = 1;
-            result2 = (byte)num;
-        }
-        byte result3 = (byte)result2;
-        if (result3 != 0)
-        {
-            return true;
-        }
-        byte result4;
-        if ((byte)((__native_dllmain_reason == 1) ? 1 : 0) == 0 && (byte)((__native_dllmain_reason == 0) ? 1 : 0) == 0)
-        {
-            int num = 1;
-            result4 = (byte)num;
-        }
-        else
-        {
-            result4 = 0;
-        }
-        return (byte)result4 != 0;
+        return __native_dllmain_reason != 1 && __native_dllmain_reason != 0;
     }
 
     internal unsafe static int KeepAliveCookie(void* cookie)
@@ -2435,7 +2390,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool NeedsDefaultDomainInitialization()
     {
-        return (HasPerProcessState() && !perProcessInitialized) || (HasNativeGlobals() && !nativeInitialized && (int)__native_startup_state == 0);
+        return (HasPerProcessState() && !perProcessInitialized) || (HasNativeGlobals() && !nativeInitialized && __native_startup_state == __enative_startup_state.__uninitialized);
     }
 
     internal unsafe static void ResetExitRegistered()
@@ -2498,7 +2453,7 @@ internal partial class Module1
         if (nativeInitializedByModule)
         {
             _cexit();
-            __native_startup_state = (__enative_startup_state)0;
+            __native_startup_state = __enative_startup_state.__uninitialized;
             nativeInitializedByModule = false;
         }
         nativeInitialized = false;
@@ -2511,9 +2466,9 @@ internal partial class Module1
     {
         if (exitRegistered != 0 && Interlocked.Exchange(ref exitGuard, 1) == 0)
         {
-            bool num = Interlocked.Decrement(ref domainCount) == 0;
+            bool lastDomain = Interlocked.Decrement(ref domainCount) == 0;
             _app_exit_callback();
-            if ((byte)(num ? 1 : 0) != 0)
+            if (lastDomain)
             {
                 UninitializeDefaultDomain();
             }
@@ -2526,9 +2481,9 @@ internal partial class Module1
     {
         try
         {
-            bool num = (byte)((Interlocked.Decrement(ref domainCount) == 0) ? 1 : 0) != 0;
+            bool lastDomain = Interlocked.Decrement(ref domainCount) == 0;
             RunAppExitCallback();
-            if (num)
+            if (lastDomain)
             {
                 UninitializeDefaultDomain();
             }
@@ -2623,18 +2578,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool HasOwnerObject()
     {
-        byte result;
-        if (GetOwnerObject() == null)
-        {
-            int num = 0;
-            result = (byte)num;
-        }
-        else
-        {
-            int num = 1;
-            result = (byte)num;
-        }
-        return (byte)result != 0;
+        return GetOwnerObject() != null;
     }
 
     [DebuggerStepThrough]
@@ -2697,12 +2641,11 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal unsafe static int _initatexit_m()
     {
-        bool num = true;
         int result = 0;
-        if (EnsureAndCheckOwner() == num)
+        if (EnsureAndCheckOwner())
         {
             IntPtr intPtr = Marshal.AllocHGlobal(128);
-            __onexitbegin_m = (delegate*<void>*)_encode_pointer(intPtr.ToPointer());
+            __onexitbegin_m = _encode_pointer(intPtr.ToPointer());
             __onexitend_m = __onexitbegin_m;
             __exit_list_size = 32u;
             result = 1;
@@ -2713,11 +2656,10 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal unsafe static int _initatexit_app_domain()
     {
-        bool num = true;
-        if (EnsureAndCheckOwner() == num)
+        if (EnsureAndCheckOwner())
         {
             IntPtr intPtr = Marshal.AllocHGlobal(128);
-            __onexitbegin_app_domain = (delegate*<void>*)_encode_pointer(intPtr.ToPointer());
+            __onexitbegin_app_domain = _encode_pointer(intPtr.ToPointer());
             __onexitend_app_domain = __onexitbegin_app_domain;
             __exit_list_size_app_domain = 32u;
         }
