@@ -10,8 +10,7 @@ internal struct ACommand
 {
 	public unsafe static void CopyFrom(ACommand* target, ACommand* source)
 	{
-		int* intPtr = (int*)target;
-		*intPtr = *((int*)source);
+		*(int*)target = *(int*)source;
 	}
 	public unsafe static void Release(ACommand* target)
 	{

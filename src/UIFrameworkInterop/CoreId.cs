@@ -10,7 +10,6 @@ internal struct CoreId
 {
 	public unsafe static void CopyFrom(CoreId* target, CoreId* source)
 	{
-		int* intPtr = (int*)target;
-		*intPtr = *((int*)source);
+		*(int*)target = *(int*)source;
 	}
 }

@@ -11,15 +11,14 @@ internal struct GcHandleBox
 {
 	public unsafe static void CopyFrom(GcHandleBox* target, GcHandleBox* source)
 	{
-		int* intPtr = (int*)target;
-		GCHandle gCHandle = GCHandle.FromIntPtr(new IntPtr(*((int*)source)));
-		*intPtr = GCHandle.ToIntPtr(GCHandle.Alloc(gCHandle.Target)).ToInt32();
+		GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)source));
+		*(int*)target = GCHandle.ToIntPtr(GCHandle.Alloc(handle.Target)).ToInt32();
 	}
 	public unsafe static void Free(GcHandleBox* target)
 	{
 		int* intPtr = (int*)target;
-		GCHandle gCHandle = GCHandle.FromIntPtr(new IntPtr(*intPtr));
-		gCHandle.Free();
+		GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*intPtr));
+		handle.Free();
 		*intPtr = 0;
 	}
 }

@@ -1,5 +1,5 @@
-// The members of Module1 whose definitions the decompiled file lacks: the wrapper constructors, the
-// C++/CLI module start and exit (in the place of the CRT's managed startup code), and Revit's globals.
+// Module1's wrapper constructors, the C++/CLI module start and exit (in the place of the CRT's managed
+// startup code), and Revit's globals.
 using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;

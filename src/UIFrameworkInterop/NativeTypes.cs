@@ -1,5 +1,5 @@
-// Native types of UIFrameworkInterop that the decompiled file names and nobody declares,
-// declared as ACommand.cs and AString.cs declare theirs, with the sizes that the code implies.
+// The native types that UIFrameworkInterop's functions take and pass on, declared as ACommand.cs and
+// AString.cs declare theirs, with the sizes that the code implies.
 using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 using Microsoft.VisualC;

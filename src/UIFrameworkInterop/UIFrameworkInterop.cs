@@ -792,8 +792,8 @@ internal partial class Module1
 
     internal unsafe static void FreeStringHandle(StringToWchar* e)
     {
-        GCHandle gCHandle = (GCHandle)(IntPtr)(*(int*)((nint)e + 4));
-        gCHandle.Free();
+        GCHandle handle = (GCHandle)(IntPtr)(*(int*)((nint)e + 4));
+        handle.Free();
         *(int*)((nint)e + 4) = 0;
     }
 
@@ -868,38 +868,38 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal unsafe static void FreeTaskDialogHandle(TaskDialogHandle* e)
     {
-        GCHandle gCHandle = (GCHandle)(IntPtr)(*(int*)e);
-        gCHandle.Free();
+        GCHandle handle = (GCHandle)(IntPtr)(*(int*)e);
+        handle.Free();
         *(int*)e = 0;
     }
 
     [DebuggerStepThrough]
     internal unsafe static TaskDialogHandle* SetTaskDialogTarget(TaskDialogHandle* e, Autodesk.Windows.TaskDialog dialog)
     {
-        GCHandle gCHandle = (GCHandle)(IntPtr)(*(int*)e);
-        gCHandle.Target = dialog;
+        GCHandle handle = (GCHandle)(IntPtr)(*(int*)e);
+        handle.Target = dialog;
         return e;
     }
 
     internal unsafe static Autodesk.Windows.TaskDialog GetTaskDialogTarget(TaskDialogHandle* e)
     {
-        GCHandle gCHandle = (GCHandle)(IntPtr)(*(int*)e);
-        return (Autodesk.Windows.TaskDialog)gCHandle.Target;
+        GCHandle handle = (GCHandle)(IntPtr)(*(int*)e);
+        return (Autodesk.Windows.TaskDialog)handle.Target;
     }
 
     [DebuggerStepThrough]
     internal unsafe static void FreeDialogHandle(DialogHandle* e)
     {
-        GCHandle gCHandle = (GCHandle)(IntPtr)(*(int*)e);
-        gCHandle.Free();
+        GCHandle handle = (GCHandle)(IntPtr)(*(int*)e);
+        handle.Free();
         *(int*)e = 0;
     }
 
     [DebuggerStepThrough]
     internal unsafe static void FreeDialogHandleBase(DialogHandleBase* e)
     {
-        GCHandle gCHandle = (GCHandle)(IntPtr)(*(int*)e);
-        gCHandle.Free();
+        GCHandle handle = (GCHandle)(IntPtr)(*(int*)e);
+        handle.Free();
         *(int*)e = 0;
     }
 
@@ -1004,16 +1004,16 @@ internal partial class Module1
         {
             return null;
         }
-        GCHandle gCHandle = (GCHandle)(IntPtr)(*(int*)((nint)e + 4));
-        Autodesk.Windows.ToolBars.StatusBarTraySource.ApplyRootVisual((System.Windows.Interop.HwndSource)gCHandle.Target, RevitApplicationFrameStatusBar.mStandardStatusBarTray);
-        return (HWND__*)((System.Windows.Interop.HwndSource)gCHandle.Target).Handle.ToPointer();
+        GCHandle handle = (GCHandle)(IntPtr)(*(int*)((nint)e + 4));
+        Autodesk.Windows.ToolBars.StatusBarTraySource.ApplyRootVisual((System.Windows.Interop.HwndSource)handle.Target, RevitApplicationFrameStatusBar.mStandardStatusBarTray);
+        return (HWND__*)((System.Windows.Interop.HwndSource)handle.Target).Handle.ToPointer();
     }
 
     internal unsafe static void ReleaseStatusBarWrapperHandle(ApplicationStatusBarWrapper* e)
     {
-        GCHandle gCHandle = (GCHandle)(IntPtr)(*(int*)((nint)e + 4));
-        ((System.Windows.Interop.HwndSource)gCHandle.Target).Dispose();
-        gCHandle.Free();
+        GCHandle handle = (GCHandle)(IntPtr)(*(int*)((nint)e + 4));
+        ((System.Windows.Interop.HwndSource)handle.Target).Dispose();
+        handle.Free();
         *(int*)((nint)e + 4) = 0;
     }
 
@@ -1564,8 +1564,8 @@ internal partial class Module1
 
     internal unsafe static Autodesk.Internal.InfoCenter.PaletteMgr GetPaletteManager(PaletteManagerHandle* e)
     {
-        GCHandle gCHandle = (GCHandle)(IntPtr)(*(int*)e);
-        return (Autodesk.Internal.InfoCenter.PaletteMgr)gCHandle.Target;
+        GCHandle handle = (GCHandle)(IntPtr)(*(int*)e);
+        return (Autodesk.Internal.InfoCenter.PaletteMgr)handle.Target;
     }
 
     internal unsafe static InfoCenterWrapperBase* CreateInfoCenterWrapper(DLLAccess_UIFrameworkInteropImpl* e, HWND__* hParent)
@@ -2257,8 +2257,8 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal unsafe static void FreeSplitButtonHandle(GcHandleCarrier* e)
     {
-        GCHandle gCHandle = (GCHandle)(IntPtr)(*(int*)e);
-        gCHandle.Free();
+        GCHandle handle = (GCHandle)(IntPtr)(*(int*)e);
+        handle.Free();
         *(int*)e = 0;
     }
 
@@ -2272,15 +2272,15 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal unsafe static void FreeRibbonItemHandle(GcHandleHolder* e)
     {
-        GCHandle gCHandle = (GCHandle)(IntPtr)(*(int*)e);
-        gCHandle.Free();
+        GCHandle handle = (GCHandle)(IntPtr)(*(int*)e);
+        handle.Free();
         *(int*)e = 0;
     }
 
     internal unsafe static Autodesk.Windows.RibbonItem GetRibbonItemTarget(GcHandleHolder* e)
     {
-        GCHandle gCHandle = (GCHandle)(IntPtr)(*(int*)e);
-        return (Autodesk.Windows.RibbonItem)gCHandle.Target;
+        GCHandle handle = (GCHandle)(IntPtr)(*(int*)e);
+        return (Autodesk.Windows.RibbonItem)handle.Target;
     }
 
     internal unsafe static GcHandleSlot* CreateListButtonHandle(GcHandleSlot* e, Autodesk.Windows.RibbonListButton target)
@@ -2293,8 +2293,8 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal unsafe static void FreeListButtonHandle(GcHandleSlot* e)
     {
-        GCHandle gCHandle = (GCHandle)(IntPtr)(*(int*)e);
-        gCHandle.Free();
+        GCHandle handle = (GCHandle)(IntPtr)(*(int*)e);
+        handle.Free();
         *(int*)e = 0;
     }
 
@@ -2308,15 +2308,15 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal unsafe static void FreeStringHandleEntry(GcHandleBox* e)
     {
-        GCHandle gCHandle = (GCHandle)(IntPtr)(*(int*)e);
-        gCHandle.Free();
+        GCHandle handle = (GCHandle)(IntPtr)(*(int*)e);
+        handle.Free();
         *(int*)e = 0;
     }
 
     internal unsafe static string GetStringHandleValue(GcHandleBox* e)
     {
-        GCHandle gCHandle = (GCHandle)(IntPtr)(*(int*)e);
-        return (string)gCHandle.Target;
+        GCHandle handle = (GCHandle)(IntPtr)(*(int*)e);
+        return (string)handle.Target;
     }
 
     internal unsafe static GcHandleCell* CreateRibbonControlHandle(GcHandleCell* e, UIFramework.RevitRibbonControl target)
@@ -2329,15 +2329,15 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal unsafe static void FreeRibbonControlHandle(GcHandleCell* e)
     {
-        GCHandle gCHandle = (GCHandle)(IntPtr)(*(int*)e);
-        gCHandle.Free();
+        GCHandle handle = (GCHandle)(IntPtr)(*(int*)e);
+        handle.Free();
         *(int*)e = 0;
     }
 
     internal unsafe static UIFramework.RevitRibbonControl GetRibbonControlTarget(GcHandleCell* e)
     {
-        GCHandle gCHandle = (GCHandle)(IntPtr)(*(int*)e);
-        return (UIFramework.RevitRibbonControl)gCHandle.Target;
+        GCHandle handle = (GCHandle)(IntPtr)(*(int*)e);
+        return (UIFramework.RevitRibbonControl)handle.Target;
     }
 
     internal unsafe static void @delete(void* e, void* t)
@@ -2558,8 +2558,8 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal unsafe static GcHandleBox* SetHandleMessage(GcHandleBox* e, string message)
     {
-        GCHandle gCHandle = (GCHandle)(IntPtr)(*(int*)e);
-        gCHandle.Target = message;
+        GCHandle handle = (GCHandle)(IntPtr)(*(int*)e);
+        handle.Target = message;
         return e;
     }
 

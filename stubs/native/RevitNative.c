@@ -1,4 +1,4 @@
-/* Stand-in for Revit's native core, MFC, Win32 and the C runtime: the functions that UIFrameworkInterop's DllImports name and a job reaches, with real behaviour.
+/* Stand-in for Revit's native core, MFC, Win32 and the C runtime: the functions that UIFrameworkInterop's DllImports name and its calls reach, with real behaviour.
  * Build: gcc -shared -fPIC -O2 -Wall -o libRevitNative.so RevitNative.c */
 #define _GNU_SOURCE
 #include <pthread.h>
